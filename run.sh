@@ -1,0 +1,58 @@
+#!/usr/bin/env bash
+# Builds, starts and tests the suite on this machine (see README.md).
+#   ./run.sh listen|rules|load|sales|chat   start that program in run/NAME/
+#   ./run.sh test                           build everything and run the tests
+set -eu
+ROOT=$(cd "$(dirname "$0")" && pwd)
+RUN="$ROOT/run"
+XUNIT="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+export MONO_IOMAP=all
+
+build() {
+	dotnet build "$ROOT/fleet.sln" -v q -nologo
+}
+
+display() {
+	if [ -z "${DISPLAY:-}" ]; then
+		export DISPLAY=:99
+		if [ ! -e /tmp/.X11-unix/X99 ]; then
+			Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &
+			sleep 2
+		fi
+	fi
+}
+
+program() {
+	local name=$1 dir
+	dir=$(ls -d "$ROOT"/0*_"$name")
+	[ -f "$dir/bin/Debug/net48/$name.exe" ] || build
+	mkdir -p "$RUN/$name/temp"
+	[ ! -f "$dir/server.txt" ] || cp "$dir/server.txt" "$RUN/$name/"
+	display
+	cd "$RUN/$name"
+	exec mono "$dir/bin/Debug/net48/$name.exe"
+}
+
+tests() {
+	build
+	display
+	cd "$ROOT/tests/bin/Debug/net48"
+	local out rc=0
+	out=$(mono "$XUNIT" Tests.dll -noshadow 2>&1) || rc=$?
+	echo "$out"
+	local line total failed errors skipped
+	line=$(echo "$out" | grep -E 'Total: [0-9]+' | tail -n 1)
+	total=$(echo "$line" | sed -E 's/.*Total: ([0-9]+).*/\1/')
+	failed=$(echo "$line" | sed -E 's/.*Failed: ([0-9]+).*/\1/')
+	errors=$(echo "$line" | sed -E 's/.*Errors: ([0-9]+).*/\1/')
+	skipped=$(echo "$line" | sed -E 's/.*Skipped: ([0-9]+).*/\1/')
+	total=${total:-0}; failed=$(( ${failed:-0} + ${errors:-0} )); skipped=${skipped:-0}
+	echo "$(( total - failed - skipped )) passed, $failed failed, $skipped skipped"
+	[ "$rc" -eq 0 ] && [ "$failed" -eq 0 ] && [ "$total" -gt 0 ]
+}
+
+case "${1:-}" in
+	listen|rules|load|sales|chat) program "$1" ;;
+	test) tests ;;
+	*) echo "usage: $0 listen|rules|load|sales|chat|test" >&2; exit 2 ;;
+esac

@@ -1,0 +1,86 @@
+// The test helper of the suite: drives the programs' forms and reads what their message boxes tell the user.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Ui
+{
+	/// <summary>
+	/// Runs act (a click) while a timer closes every message box it shows, and returns their
+	/// texts. Any other window that opens is handed to dialog inside its own message loop, then
+	/// closed.
+	/// </summary>
+	internal static List<string> Run(Action act, Action<Form> dialog = null)
+	{
+		var texts = new List<string>();
+		var before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+		var seen = new HashSet<Form>();
+		var timer = new Timer { Interval = 50 };
+		timer.Tick += (s, e) =>
+		{
+			foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+			{
+				if (f.GetType().Name.Contains("MessageBox"))
+				{
+					texts.Add((string)Field(f, "msgbox_text"));
+					f.Close();
+				}
+				else if (!before.Contains(f) && f.Visible && seen.Add(f))
+					f.BeginInvoke((Action)(() => { dialog?.Invoke(f); f.Close(); }));
+			}
+		};
+		timer.Start();
+		try { act(); }
+		finally { timer.Stop(); timer.Dispose(); }
+		return texts;
+	}
+
+	internal static object Field(object o, string name)
+	{
+		for (var t = o.GetType(); t != null; t = t.BaseType)
+		{
+			var f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+			if (f != null)
+				return f.GetValue(o);
+		}
+		throw new MissingFieldException(o.GetType().Name, name);
+	}
+
+	internal static T Get<T>(object o, string name)
+	{
+		return (T)Field(o, name);
+	}
+
+	/// <summary>Clicks the named button the way a user does.</summary>
+	internal static List<string> Click(object form, string button, Action<Form> dialog = null)
+	{
+		return Run(() => Get<Button>(form, button).PerformClick(), dialog);
+	}
+
+	/// <summary>A fresh working folder with server.txt pointing at port and an empty temp/, made current.</summary>
+	internal static string Folder(int port)
+	{
+		var dir = Path.Combine(Path.GetTempPath(), "fleet-tests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(dir, "temp"));
+		File.WriteAllText(Path.Combine(dir, "server.txt"), "Local\t127.0.0.1:" + port + "\n");
+		Directory.SetCurrentDirectory(dir);
+		return dir;
+	}
+
+	/// <summary>Lets the forms' own message loop run for the given time.</summary>
+	internal static void Pump(int milliseconds)
+	{
+		var end = DateTime.Now.AddMilliseconds(milliseconds);
+		while (DateTime.Now < end)
+		{
+			Application.DoEvents();
+			System.Threading.Thread.Sleep(20);
+		}
+	}
+}
