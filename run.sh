@@ -22,12 +22,24 @@ display() {
 	fi
 }
 
+# Starts the fleet stand-in on the port server.txt names, with the example data, unless it runs.
+fleet() {
+	local port
+	port=$(cut -f2 "$ROOT/001_listen/server.txt" | head -n 1 | cut -d: -f2)
+	if ! (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null; then
+		mkdir -p "$RUN"
+		nohup mono "$ROOT/stubs/FleetServer/bin/Debug/net48/FleetServer.exe" "$port" >"$RUN/fleet.log" 2>&1 &
+		sleep 2
+	fi
+}
+
 program() {
 	local name=$1 dir
 	dir=$(ls -d "$ROOT"/0*_"$name")
 	[ -f "$dir/bin/Debug/net48/$name.exe" ] || build
 	mkdir -p "$RUN/$name/temp"
 	[ ! -f "$dir/server.txt" ] || cp "$dir/server.txt" "$RUN/$name/"
+	[ "$name" = load ] || fleet
 	display
 	cd "$RUN/$name"
 	exec mono "$dir/bin/Debug/net48/$name.exe"

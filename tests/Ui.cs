@@ -73,6 +73,22 @@ static class Ui
 		return dir;
 	}
 
+	/// <summary>
+	/// Starts the fleet stand-in with the test's data on a free port of 127.0.0.1 and makes a
+	/// working folder pointing at it current. Fields of the data are separated by two spaces.
+	/// </summary>
+	internal static FleetServer.Fleet Fleet(string data)
+	{
+		var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		var fleet = new FleetServer.Fleet(data.Replace("  ", "\t"));
+		fleet.Start(port);
+		Folder(port);
+		return fleet;
+	}
+
 	/// <summary>Lets the forms' own message loop run for the given time.</summary>
 	internal static void Pump(int milliseconds)
 	{

@@ -1,9 +1,22 @@
 // Stand-in for the third-party Joaqs.UI library (XP-styled WinForms controls): the standard controls under the names the programs use.
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Joaqs.UI
 {
-	public class XpButton : Button { }
+	public class XpButton : Button
+	{
+		/// <summary>
+		/// Mono's button theme leaves out the text of buttons lower than 22 pixels, and the
+		/// programs have many of them; their text is drawn here.
+		/// </summary>
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			base.OnPaint(e);
+			if (Height < 22)
+				TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
+		}
+	}
 
 	public class XpComboBox : ComboBox { }
 

@@ -1,0 +1,183 @@
+// Stand-in for the fleet server (it commands the cars' GPS units): the /gps/*.php pages the clients call,
+// answered from state kept in memory and loaded from a data file (fleet.txt beside it).
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Web;
+
+namespace FleetServer
+{
+	public class User
+	{
+		public string Name, Password, Role, Dispatcher;
+		public List<string> Cars = new List<string>();
+	}
+
+	public class Car
+	{
+		public string Number, Phone, Params, Pending = "";
+		public bool Online, TakesOutputs;
+		public int Restarts;
+		public List<string> Services = new List<string>();
+		/// <summary>Commands sent to the unit through pentru_protel.php and listen.php.</summary>
+		public List<string> Commands = new List<string>();
+		/// <summary>Pending output commands, cmo(N), with their state.</summary>
+		public SortedDictionary<int, string> Outputs = new SortedDictionary<int, string>();
+		public SortedDictionary<int, string> InputRules = new SortedDictionary<int, string>();
+		public SortedDictionary<int, string> OutputRules = new SortedDictionary<int, string>();
+	}
+
+	public class Fleet
+	{
+		public List<User> Users = new List<User>();
+		public List<Car> Cars = new List<Car>();
+		/// <summary>Where each request and its answer is logged.</summary>
+		public TextWriter Log = TextWriter.Null;
+		private HttpListener listener;
+
+		public Fleet(string data)
+		{
+			foreach (string line in data.Replace("\r", "").Split('\n'))
+			{
+				if (line.Trim().Length == 0 || line.StartsWith("#"))
+					continue;
+				string[] f = line.Split('\t');
+				switch (f[0])
+				{
+					case "user":
+						Users.Add(new User { Name = f[1], Password = f[2], Role = f[3], Dispatcher = f[4] });
+						break;
+					case "car":
+						Cars.Add(new Car { Number = f[1], Phone = f[2], Online = f[3] == "Y", TakesOutputs = f[4] == "Y", Params = f[5] });
+						break;
+					case "owner":
+						Users.First(u => u.Name == f[1]).Cars.Add(f[2]);
+						break;
+					case "service":
+						Find(f[1]).Services.Add(f[2]);
+						break;
+					case "input":
+						Find(f[1]).InputRules[int.Parse(f[2])] = f[3];
+						break;
+					case "output":
+						Find(f[1]).OutputRules[int.Parse(f[2])] = f[3];
+						break;
+					default:
+						throw new InvalidDataException("fleet data: unknown record " + f[0]);
+				}
+			}
+		}
+
+		public Car Find(string number)
+		{
+			return Cars.FirstOrDefault(c => c.Number == number);
+		}
+
+		public void Start(int port)
+		{
+			listener = new HttpListener();
+			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			listener.Start();
+			new Thread(Serve) { IsBackground = true }.Start();
+		}
+
+		public void Stop()
+		{
+			listener.Close();
+		}
+
+		private void Serve()
+		{
+			while (listener.IsListening)
+			{
+				HttpListenerContext ctx;
+				try { ctx = listener.GetContext(); }
+				catch { return; }
+				NameValueCollection p = HttpUtility.ParseQueryString(ctx.Request.Url.Query);
+				using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8))
+					p.Add(HttpUtility.ParseQueryString(reader.ReadToEnd()));
+				string page = ctx.Request.Url.AbsolutePath, text;
+				lock (this)
+				{
+					try { text = Answer(page, p); }
+					catch (Exception ex) { text = "Eroare: " + ex.Message; }
+				}
+				Log.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " " + page + " " + p + " -> " + text);
+				byte[] body = Encoding.UTF8.GetBytes("<html><body>" + text + "</body></html>");
+				ctx.Response.ContentType = "text/html";
+				ctx.Response.ContentLength64 = body.Length;
+				ctx.Response.OutputStream.Write(body, 0, body.Length);
+				ctx.Response.Close();
+			}
+		}
+
+		private User Login(NameValueCollection p)
+		{
+			return Users.FirstOrDefault(u => u.Name == p["user"] && u.Password == p["pass"]);
+		}
+
+		private IEnumerable<Car> CarsOf(User u)
+		{
+			return u.Cars.Select(Find);
+		}
+
+		/// <summary>The text of a page's answer, without the html around it.</summary>
+		internal string Answer(string page, NameValueCollection p)
+		{
+			User user = Login(p);
+			Car car = Find(p["car"] ?? "");
+			switch (page)
+			{
+				case "/gps/online.php":
+					return string.Join(";", (p["cars"] ?? "").Split(';').Where(n => Find(n) != null && Find(n).Online));
+
+				case "/gps/cars_tel.php":
+					if (user == null)
+						return "Eroare: user sau parola gresita";
+					if (user.Cars.Count == 0)
+						return "Nu aveti nici o masina";
+					return string.Concat(CarsOf(user).Select(c => c.Number + "<>" + c.Phone + "<>" + string.Join(";", c.Services) + "<>" + Io(c) + "<br>"));
+
+				case "/gps/pentru_protel.php":
+					if (car == null)
+						return "ERROR: masina " + p["car"] + " nu exista";
+					string service = car.Services.FirstOrDefault(s => s.Split('~')[0] == p["telcom"] && s.Split('~')[1] == "IN" && s.Split('~')[2] == p["semnif"]);
+					if (service == null)
+						return "ERROR: masina " + car.Number + " nu are serviciul " + p["semnif"] + " pe numarul " + p["telcom"];
+					car.Commands.Add(p["semnif"] + " prin " + p["telcom"] + (p["tip"] == "0" ? " CSD" : " GPRS"));
+					return "comanda " + service.Split('~')[3] + " a fost trimisa la " + car.Number + " prin " + p["telcom"];
+
+				case "/gps/listen.php":
+					if (user == null)
+						return "ERROR: user sau parola gresita";
+					if (car == null || !user.Cars.Contains(car.Number))
+						return "ERROR: masina " + p["car"] + " nu este a dumneavoastra";
+					if (!car.Online)
+						return "Masina " + car.Number + " nu este on-line pe GPRS";
+					car.Commands.Add("6 prin GPRS");
+					return "Masina " + car.Number + ": go to listen";
+			}
+			return "Eroare: pagina " + page + " nu exista";
+		}
+
+		/// <summary>The I/O rules of a car as cars_tel.php lists them, empty when it has none.</summary>
+		private static string Io(Car c)
+		{
+			return string.Join(";", c.InputRules.Select(r => "I" + r.Key + "," + r.Value).Concat(c.OutputRules.Select(r => "O" + r.Key + "," + r.Value)));
+		}
+
+		static void Main(string[] args)
+		{
+			int port = args.Length > 0 ? int.Parse(args[0]) : 8087;
+			string data = args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "fleet.txt");
+			new Fleet(File.ReadAllText(data)) { Log = Console.Out }.Start(port);
+			Console.WriteLine("Fleet stand-in on http://127.0.0.1:" + port + "/gps/ with " + data);
+			Thread.Sleep(Timeout.Infinite);
+		}
+	}
+}
