@@ -63,6 +63,13 @@ static class Ui
 		return Run(() => Get<Button>(form, button).PerformClick(), dialog);
 	}
 
+	/// <summary>Calls the named event handler of form, as its control would.</summary>
+	internal static List<string> Handler(object form, string method, Action<Form> dialog = null)
+	{
+		var m = form.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+		return Run(() => m.Invoke(form, new object[] { form, EventArgs.Empty }), dialog);
+	}
+
 	/// <summary>A fresh working folder with server.txt pointing at port and an empty temp/, made current.</summary>
 	internal static string Folder(int port)
 	{

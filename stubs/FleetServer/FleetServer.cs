@@ -105,7 +105,7 @@ namespace FleetServer
 				lock (this)
 				{
 					try { text = Answer(page, p); }
-					catch (Exception ex) { text = "Eroare: " + ex.Message; }
+					catch (Exception ex) { text = "ERROR: " + ex.Message; }
 				}
 				Log.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " " + page + " " + p + " -> " + text);
 				byte[] body = Encoding.UTF8.GetBytes("<html><body>" + text + "</body></html>");
@@ -161,8 +161,90 @@ namespace FleetServer
 						return "Masina " + car.Number + " nu este on-line pe GPRS";
 					car.Commands.Add("6 prin GPRS");
 					return "Masina " + car.Number + ": go to listen";
+
+				case "/gps/cars_rules.php":
+					if (user == null)
+						return "Eroare: user sau parola gresita";
+					if (user.Cars.Count == 0)
+						return "";
+					return user.Role + "~~" + string.Concat(CarsOf(user).Select(c => c.Number + "<>" + c.Params + "<>" + c.Pending + "<br>"));
+
+				case "/gps/rules.php":
+					string[] pars = (p["pars"] ?? "").Split(',');
+					if (pars.Length < 2 || pars.Length % 2 != 0 || !pars.Where((x, i) => i % 2 == 0).All(n => int.TryParse(n, out int k) && k >= 1 && k <= 12))
+						return "ERROR: parametri gresiti: " + p["pars"];
+					List<Car> cars = Named(p["cars"], ',');
+					foreach (Car c in cars)
+						c.Pending = p["pars"];
+					return "Parametrii au fost trimisi la:<br>" + string.Join("<br>", cars.Select(c => c.Number));
+
+				case "/gps/restart.php":
+					if (user == null)
+						return "ERROR: user sau parola gresita";
+					if (user.Role == "5")
+						return "ERROR: nu aveti dreptul sa restartati unitatile";
+					cars = Named(p["cars"], ',');
+					foreach (Car c in cars)
+						c.Restarts++;
+					return "Restart trimis la:<br>" + string.Join("<br>", cars.Select(c => c.Number));
+
+				case "/gps/verrules.php":
+					if (user == null)
+						return "Eroare: user sau parola gresita";
+					return string.Concat(CarsOf(user).Where(c => c.Pending.Length > 0).Select(c => c.Number + "<>" + c.Pending + "<br>"));
+			}
+			if (car == null)
+				return "Eroare: masina " + p["car"] + " nu exista";
+			switch (page)
+			{
+				case "/gps/vercmd.php":
+					if (!car.TakesOutputs)
+						return "Not defined";
+					return string.Concat(car.Outputs.Select(o => "cmo(" + o.Key + ")<>" + o.Value + "<br>"));
+
+				case "/gps/cmo.php":
+					if (!car.TakesOutputs)
+						return "Eroare: masina " + car.Number + " nu accepta comenzi la O-uri";
+					car.Outputs[int.Parse(p["o"])] = "trimisa";
+					return "Comanda cmo(" + p["o"] + ") a fost trimisa masinii " + car.Number;
+
+				case "/gps/delcmd.php":
+					string cmd = p["cmd"] ?? "";
+					if (cmd.StartsWith("cmo(") && car.Outputs.Remove(int.Parse(cmd.Substring(4).TrimEnd(')'))))
+						return "Comanda " + cmd + " a fost anulata pentru masina " + car.Number;
+					return "Masina " + car.Number + " nu are comanda " + cmd;
+
+				case "/gps/getio.php":
+					return string.Concat(car.InputRules.Select(r => r.Key + "<>I<>" + r.Value + "<br>").Concat(car.OutputRules.Select(r => r.Key + "<>O<>" + r.Value + "<br>")));
+
+				case "/gps/setio.php":
+					SortedDictionary<int, string> inputs = p["i_rules"] == null ? car.InputRules : IoRules(p["i_rules"], 5);
+					SortedDictionary<int, string> outputs = p["o_rules"] == null ? car.OutputRules : IoRules(p["o_rules"], 3);
+					car.InputRules = inputs;
+					car.OutputRules = outputs;
+					return "Regulile I/O ale masinii " + car.Number + " au fost salvate";
 			}
 			return "Eroare: pagina " + page + " nu exista";
+		}
+
+		/// <summary>The cars a list names; an unknown one stops the page.</summary>
+		private List<Car> Named(string list, char separator)
+		{
+			return (list ?? "").Split(separator).Select(n => Find(n) ?? throw new ArgumentException("masina " + n + " nu exista")).ToList();
+		}
+
+		/// <summary>I/O rules sent as nr,field,…;nr,field,…; each with the given number of fields after nr.</summary>
+		private static SortedDictionary<int, string> IoRules(string text, int fields)
+		{
+			var rules = new SortedDictionary<int, string>();
+			foreach (string rule in text.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+			{
+				string[] f = rule.Split(',');
+				if (f.Length != fields + 1)
+					throw new FormatException("regula gresita " + rule);
+				rules[int.Parse(f[0])] = string.Join(",", f.Skip(1));
+			}
+			return rules;
 		}
 
 		/// <summary>The I/O rules of a car as cars_tel.php lists them, empty when it has none.</summary>
