@@ -36,6 +36,8 @@ namespace FleetServer
 	{
 		public List<User> Users = new List<User>();
 		public List<Car> Cars = new List<Car>();
+		/// <summary>The other records of the data, by kind, each without its kind.</summary>
+		public Dictionary<string, List<string[]>> Records = new[] { "group", "subgroup", "groupsub", "subcar", "firm", "sale" }.ToDictionary(k => k, k => new List<string[]>());
 		/// <summary>Where each request and its answer is logged.</summary>
 		public TextWriter Log = TextWriter.Null;
 		private HttpListener listener;
@@ -68,7 +70,10 @@ namespace FleetServer
 						Find(f[1]).OutputRules[int.Parse(f[2])] = f[3];
 						break;
 					default:
-						throw new InvalidDataException("fleet data: unknown record " + f[0]);
+						if (!Records.ContainsKey(f[0]))
+							throw new InvalidDataException("fleet data: unknown record " + f[0]);
+						Records[f[0]].Add(f.Skip(1).ToArray());
+						break;
 				}
 			}
 		}
@@ -162,6 +167,33 @@ namespace FleetServer
 					car.Commands.Add("6 prin GPRS");
 					return "Masina " + car.Number + ": go to listen";
 
+				case "/gps/cars_g_sg.php":
+					if (user == null)
+						return "Eroare: user sau parola gresita";
+					if (user.Cars.Count == 0)
+						return "Nu aveti nici o masina";
+					var links = Records["subcar"].Where(l => user.Cars.Contains(l[1])).ToList();
+					var groupLinks = Records["groupsub"].Where(l => links.Any(c => c[0] == l[1])).ToList();
+					var groups = Records["group"].Where(g => groupLinks.Any(l => l[0] == g[0])).ToList();
+					return "Masini<br>" + Lines(user.Cars)
+						+ "Grupuri<br>" + Lines(groups.Select(g => g[0] + ";" + g[1] + ";" + g[2]))
+						+ "Subgrupuri<br>" + Lines(Records["subgroup"].Where(sg => links.Any(l => l[0] == sg[0])).Select(sg => sg[0] + ";" + sg[1]))
+						+ "Grupuri-Subgrupuri<br>" + Lines(groupLinks.Select(l => l[0] + ";" + l[1]))
+						+ "Subgrupuri-Masini<br>" + Lines(links.Select(l => l[0] + ";" + l[1]))
+						+ "Firme<br>" + Lines(Records["firm"].Where(fm => groups.Any(g => g[2] == fm[0])).Select(fm => fm[0] + ";" + fm[1]));
+
+				case "/gps/vnz.php":
+					if (user == null)
+						return "Eroare: user sau parola gresita";
+					DateTime from = DateTime.ParseExact(p["dela"], "yyyy-MM-dd~HH_mm_ss", null), to = DateTime.ParseExact(p["panala"], "yyyy-MM-dd~HH_mm_ss", null);
+					Func<string, string, bool> inSubgroup = (sg, number) => Records["subcar"].Any(l => l[0] == sg && l[1] == number);
+					var sales = Records["sale"].Where(sale => user.Cars.Contains(sale[0])
+						&& (p["nr_masina"] == "0" || sale[0] == p["nr_masina"])
+						&& (p["Id_subgrup"] == "0" || inSubgroup(p["Id_subgrup"], sale[0]))
+						&& (p["Id_grup"] == "0" || Records["groupsub"].Any(l => l[0] == p["Id_grup"] && inSubgroup(l[1], sale[0])))
+						&& DateTime.ParseExact(sale[1], "yyyy-MM-dd HH:mm:ss", null) >= from && DateTime.ParseExact(sale[1], "yyyy-MM-dd HH:mm:ss", null) <= to);
+					return "<table>" + string.Concat(sales.Select(sale => "<tr><td>" + string.Join("</td><td>", sale) + "</td></tr>")) + "</table>";
+
 				case "/gps/cars_rules.php":
 					if (user == null)
 						return "Eroare: user sau parola gresita";
@@ -225,6 +257,11 @@ namespace FleetServer
 					return "Regulile I/O ale masinii " + car.Number + " au fost salvate";
 			}
 			return "Eroare: pagina " + page + " nu exista";
+		}
+
+		private static string Lines(IEnumerable<string> lines)
+		{
+			return string.Concat(lines.Select(l => l + "<br>"));
 		}
 
 		/// <summary>The cars a list names; an unknown one stops the page.</summary>
