@@ -14,13 +14,14 @@ static class Ui
 	/// <summary>
 	/// Runs act (a click) while a timer closes every message box it shows, and returns their
 	/// texts. Any other window that opens is handed to dialog inside its own message loop, then
-	/// closed.
+	/// closed; what dialog throws is thrown again here.
 	/// </summary>
 	internal static List<string> Run(Action act, Action<Form> dialog = null)
 	{
 		var texts = new List<string>();
 		var before = new HashSet<Form>(Application.OpenForms.Cast<Form>());
 		var seen = new HashSet<Form>();
+		Exception failure = null;
 		var timer = new Timer { Interval = 50 };
 		timer.Tick += (s, e) =>
 		{
@@ -32,12 +33,19 @@ static class Ui
 					f.Close();
 				}
 				else if (!before.Contains(f) && f.Visible && seen.Add(f))
-					f.BeginInvoke((Action)(() => { dialog?.Invoke(f); f.Close(); }));
+					f.BeginInvoke((Action)(() =>
+					{
+						try { dialog?.Invoke(f); }
+						catch (Exception ex) { failure = failure ?? ex; }
+						f.Close();
+					}));
 			}
 		};
 		timer.Start();
 		try { act(); }
 		finally { timer.Stop(); timer.Dispose(); }
+		if (failure != null)
+			System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
 		return texts;
 	}
 

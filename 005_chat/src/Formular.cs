@@ -756,11 +756,11 @@ namespace chat
                         ret=ret.Substring(ret.IndexOf("<body>")+6);
                         MessageBox.Show(parinte.lstdisp.Items[i].SubItems[0].Text + " a raspuns:\r\n" + ret.Replace("</body></html>",""));
                         // The history row has 7 columns: own id, recipient id, own name, recipient
-                        // name, send time, full record and stage.
+                        // name, send time, the record's fields without frm( ), as refre lists them, and stage.
                         parinte.lstformulare.Items.Add(new ListViewItem(
                           new string[7]{
                           parinte.iddisp, parinte.lstdisp.Items[i].SubItems[2].Text, parinte.dispec, cbxdisp.Text,
-                          parinte.DateTimeToStringMySQL(DateTime.Now), txt, 
+                          parinte.DateTimeToStringMySQL(DateTime.Now), txt.Substring(4,txt.Length-5), 
                           this.etapa } ));
                     }catch(Exception){
                         MessageBox.Show( parinte.lstdisp.Items[i].SubItems[0].Text +  " indisponibil." );
@@ -822,7 +822,7 @@ namespace chat
                         parinte.lstformulare.Items.Add(new ListViewItem(
                           new string[7]{
                           parinte.iddisp, parinte.lstdisp.Items[i].SubItems[2].Text, parinte.dispec, groupBox1.Text,
-                          parinte.DateTimeToStringMySQL(DateTime.Now), txt, 
+                          parinte.DateTimeToStringMySQL(DateTime.Now), txt.Substring(4,txt.Length-5), 
                           this.etapa } ));
                     }catch(Exception){
                         MessageBox.Show( parinte.lstdisp.Items[i].SubItems[0].Text +  " indisponibil." );

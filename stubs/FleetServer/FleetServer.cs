@@ -37,7 +37,7 @@ namespace FleetServer
 		public List<User> Users = new List<User>();
 		public List<Car> Cars = new List<Car>();
 		/// <summary>The other records of the data, by kind, each without its kind.</summary>
-		public Dictionary<string, List<string[]>> Records = new[] { "group", "subgroup", "groupsub", "subcar", "firm", "sale" }.ToDictionary(k => k, k => new List<string[]>());
+		public Dictionary<string, List<string[]>> Records = new[] { "group", "subgroup", "groupsub", "subcar", "firm", "sale", "dispatcher", "carmsg", "tocar", "dispmsg", "displog" }.ToDictionary(k => k, k => new List<string[]>());
 		/// <summary>Where each request and its answer is logged.</summary>
 		public TextWriter Log = TextWriter.Null;
 		private HttpListener listener;
@@ -83,8 +83,12 @@ namespace FleetServer
 			return Cars.FirstOrDefault(c => c.Number == number);
 		}
 
+		/// <summary>host:port this server answers on, as the clients call it.</summary>
+		public string Host;
+
 		public void Start(int port)
 		{
+			Host = "127.0.0.1:" + port;
 			listener = new HttpListener();
 			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
 			listener.Start();
@@ -109,7 +113,7 @@ namespace FleetServer
 				string page = ctx.Request.Url.AbsolutePath, text;
 				lock (this)
 				{
-					try { text = Answer(page, p); }
+					try { text = Answer(page, p, ctx.Request.Url.Authority); }
 					catch (Exception ex) { text = "ERROR: " + ex.Message; }
 				}
 				Log.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " " + page + " " + p + " -> " + text);
@@ -132,8 +136,9 @@ namespace FleetServer
 		}
 
 		/// <summary>The text of a page's answer, without the html around it.</summary>
-		internal string Answer(string page, NameValueCollection p)
+		internal string Answer(string page, NameValueCollection p, string host)
 		{
+			string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 			User user = Login(p);
 			Car car = Find(p["car"] ?? "");
 			switch (page)
@@ -194,6 +199,36 @@ namespace FleetServer
 						&& DateTime.ParseExact(sale[1], "yyyy-MM-dd HH:mm:ss", null) >= from && DateTime.ParseExact(sale[1], "yyyy-MM-dd HH:mm:ss", null) <= to);
 					return "<table>" + string.Concat(sales.Select(sale => "<tr><td>" + string.Join("</td><td>", sale) + "</td></tr>")) + "</table>";
 
+				case "/gps/edisp.php":
+					if (user == null)
+						return "Eroare: user sau parola gresita";
+					if (user.Dispatcher == "-")
+						return "NU";
+					return string.Join(";", Records["dispatcher"].Select(d => d[1] + "," + (d[2] == "*" ? host : d[2]) + "," + d[0] + "," + (d[0] == user.Dispatcher ? "1" : "0")));
+
+				case "/gps/serial.php":
+					List<Car> cars = Named(p["cars"], ',');
+					foreach (Car c in cars)
+						Records["tocar"].Add(new[] { c.Number, now, p["user"], p["text"] });
+					return "Mesajul a fost trimis la: " + string.Join(", ", cars.Select(c => c.Number));
+
+				case "/gps/read.php":
+					string[] names = (p["cars"] ?? "").Split(';');
+					return string.Concat(Records["carmsg"].Where(m => names.Contains(m[0]) && Newer(m[1], p["ora"])).Select(m => "[" + m[0] + "<>" + m[1] + "]: " + m[2] + "<br>"));
+
+				case "/gps/txttodisp.php":
+					if (Dispatcher(p["idd"]) == null)
+						return "Eroare: dispecerul " + p["idd"] + " nu exista";
+					Records["dispmsg"].Add(new[] { p["idds"], p["idd"], now, p["text"] });
+					return "Mesaj primit de " + Dispatcher(p["idd"]);
+
+				case "/gps/txtdisp.php":
+					Records["displog"].Add(new[] { p["idd"], p["user"], p["disps"], now, p["text"] });
+					return "Mesaj inregistrat";
+
+				case "/gps/readdisp.php":
+					return string.Concat(Records["dispmsg"].Where(m => m[1] == p["idd"] && Newer(m[2], p["ora"])).Select(m => "[" + Dispatcher(m[0]) + "<>" + m[2] + "]: " + m[3] + "<br>"));
+
 				case "/gps/cars_rules.php":
 					if (user == null)
 						return "Eroare: user sau parola gresita";
@@ -205,7 +240,7 @@ namespace FleetServer
 					string[] pars = (p["pars"] ?? "").Split(',');
 					if (pars.Length < 2 || pars.Length % 2 != 0 || !pars.Where((x, i) => i % 2 == 0).All(n => int.TryParse(n, out int k) && k >= 1 && k <= 12))
 						return "ERROR: parametri gresiti: " + p["pars"];
-					List<Car> cars = Named(p["cars"], ',');
+					cars = Named(p["cars"], ',');
 					foreach (Car c in cars)
 						c.Pending = p["pars"];
 					return "Parametrii au fost trimisi la:<br>" + string.Join("<br>", cars.Select(c => c.Number));
@@ -257,6 +292,18 @@ namespace FleetServer
 					return "Regulile I/O ale masinii " + car.Number + " au fost salvate";
 			}
 			return "Eroare: pagina " + page + " nu exista";
+		}
+
+		/// <summary>The name of a dispatcher, null for an unknown id.</summary>
+		private string Dispatcher(string id)
+		{
+			return Records["dispatcher"].Where(d => d[0] == id).Select(d => d[1]).FirstOrDefault();
+		}
+
+		/// <summary>Whether a time YYYY-MM-DD hh:mm:ss is after ora; every time is, when ora is not given.</summary>
+		private static bool Newer(string time, string ora)
+		{
+			return ora == null || string.CompareOrdinal(time, ora) > 0;
 		}
 
 		private static string Lines(IEnumerable<string> lines)
