@@ -33,13 +33,44 @@ fleet() {
 	fi
 }
 
+# Starts a local MariaDB on 127.0.0.1:3306 (data in run/mariadb) unless one runs, and makes sure
+# it has the database rapoarte with load's tables and the user load (password load).
+db() {
+	local sock="$RUN/mariadb.sock" i
+	if ! (exec 3<>/dev/tcp/127.0.0.1/3306) 2>/dev/null; then
+		if [ ! -d "$RUN/mariadb/mysql" ]; then
+			mkdir -p "$RUN/mariadb"
+			mariadb-install-db --user=root --datadir="$RUN/mariadb" >"$RUN/mariadb.log" 2>&1
+		fi
+		nohup mariadbd --user=root --datadir="$RUN/mariadb" --socket="$sock" --bind-address=127.0.0.1 --port=3306 >>"$RUN/mariadb.log" 2>&1 &
+		for i in $(seq 30); do
+			(exec 3<>/dev/tcp/127.0.0.1/3306) 2>/dev/null && break
+			sleep 1
+		done
+	fi
+	[ -S "$sock" ] || sock=/run/mysqld/mysqld.sock
+	{
+		echo "CREATE DATABASE IF NOT EXISTS rapoarte;"
+		echo "CREATE USER IF NOT EXISTS 'load'@'localhost' IDENTIFIED BY 'load';"
+		echo "CREATE USER IF NOT EXISTS 'load'@'127.0.0.1' IDENTIFIED BY 'load';"
+		echo "GRANT ALL PRIVILEGES ON *.* TO 'load'@'localhost', 'load'@'127.0.0.1';"
+		echo "USE rapoarte;"
+		cat "$ROOT/003_load/schema.sql"
+	} | mariadb --socket="$sock" -u root
+}
+
 program() {
 	local name=$1 dir
 	dir=$(ls -d "$ROOT"/0*_"$name")
 	[ -f "$dir/bin/Debug/net48/$name.exe" ] || build
 	mkdir -p "$RUN/$name/temp"
 	[ ! -f "$dir/server.txt" ] || cp "$dir/server.txt" "$RUN/$name/"
-	[ "$name" = load ] || fleet
+	if [ "$name" = load ]; then
+		db
+		mkdir -p "$RUN/load/conflicte/temp"
+	else
+		fleet
+	fi
 	display
 	cd "$RUN/$name"
 	exec mono "$dir/bin/Debug/net48/$name.exe"
@@ -47,6 +78,7 @@ program() {
 
 tests() {
 	build
+	db
 	display
 	cd "$ROOT/tests/bin/Debug/net48"
 	local out rc=0
