@@ -5,7 +5,7 @@
 set -eu
 ROOT=$(cd "$(dirname "$0")" && pwd)
 RUN="$ROOT/run"
-XUNIT="$HOME/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+XUNIT="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 export MONO_IOMAP=all
 
 build() {

@@ -111,11 +111,8 @@ namespace FleetServer
 				using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8))
 					p.Add(HttpUtility.ParseQueryString(reader.ReadToEnd()));
 				string page = ctx.Request.Url.AbsolutePath, text;
-				lock (this)
-				{
-					try { text = Answer(page, p, ctx.Request.Url.Authority); }
-					catch (Exception ex) { text = "ERROR: " + ex.Message; }
-				}
+				try { text = Answer(page, p); }
+				catch (Exception ex) { text = "ERROR: " + ex.Message; }
 				Log.WriteLine(DateTime.Now.ToString("HH:mm:ss") + " " + page + " " + p + " -> " + text);
 				byte[] body = Encoding.UTF8.GetBytes("<html><body>" + text + "</body></html>");
 				ctx.Response.ContentType = "text/html";
@@ -136,7 +133,7 @@ namespace FleetServer
 		}
 
 		/// <summary>The text of a page's answer, without the html around it.</summary>
-		internal string Answer(string page, NameValueCollection p, string host)
+		private string Answer(string page, NameValueCollection p)
 		{
 			string now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
 			User user = Login(p);
@@ -204,7 +201,7 @@ namespace FleetServer
 						return "Eroare: user sau parola gresita";
 					if (user.Dispatcher == "-")
 						return "NU";
-					return string.Join(";", Records["dispatcher"].Select(d => d[1] + "," + (d[2] == "*" ? host : d[2]) + "," + d[0] + "," + (d[0] == user.Dispatcher ? "1" : "0")));
+					return string.Join(";", Records["dispatcher"].Select(d => d[1] + "," + (d[2] == "*" ? Host : d[2]) + "," + d[0] + "," + (d[0] == user.Dispatcher ? "1" : "0")));
 
 				case "/gps/serial.php":
 					List<Car> cars = Named(p["cars"], ',');
