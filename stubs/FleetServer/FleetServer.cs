@@ -90,7 +90,7 @@ namespace FleetServer
 		{
 			Host = "127.0.0.1:" + port;
 			listener = new HttpListener();
-			listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			listener.Prefixes.Add("http://" + Host + "/");
 			listener.Start();
 			new Thread(Serve) { IsBackground = true }.Start();
 		}
@@ -187,13 +187,13 @@ namespace FleetServer
 				case "/gps/vnz.php":
 					if (user == null)
 						return "Eroare: user sau parola gresita";
-					DateTime from = DateTime.ParseExact(p["dela"], "yyyy-MM-dd~HH_mm_ss", null), to = DateTime.ParseExact(p["panala"], "yyyy-MM-dd~HH_mm_ss", null);
+					string from = p["dela"].Replace('~', ' ').Replace('_', ':'), to = p["panala"].Replace('~', ' ').Replace('_', ':');
 					Func<string, string, bool> inSubgroup = (sg, number) => Records["subcar"].Any(l => l[0] == sg && l[1] == number);
 					var sales = Records["sale"].Where(sale => user.Cars.Contains(sale[0])
 						&& (p["nr_masina"] == "0" || sale[0] == p["nr_masina"])
 						&& (p["Id_subgrup"] == "0" || inSubgroup(p["Id_subgrup"], sale[0]))
 						&& (p["Id_grup"] == "0" || Records["groupsub"].Any(l => l[0] == p["Id_grup"] && inSubgroup(l[1], sale[0])))
-						&& DateTime.ParseExact(sale[1], "yyyy-MM-dd HH:mm:ss", null) >= from && DateTime.ParseExact(sale[1], "yyyy-MM-dd HH:mm:ss", null) <= to);
+						&& string.CompareOrdinal(sale[1], from) >= 0 && string.CompareOrdinal(sale[1], to) <= 0);
 					return "<table>" + string.Concat(sales.Select(sale => "<tr><td>" + string.Join("</td><td>", sale) + "</td></tr>")) + "</table>";
 
 				case "/gps/edisp.php":
