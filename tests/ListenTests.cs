@@ -166,6 +166,14 @@ input  B-05-MMM  1  0,,1,10,0
 	}
 
 	[Fact]
+	public void ListeningSendsAPasswordWithReservedCharactersAsTyped()
+	{
+		fleet.Users[0].Password = "a&1+ %41";
+		Connect("a&1+ %41");
+		Assert.Equal(new[] { "Masina B-05-MMM: go to listen" }, Service("B-05-MMM", s => s.xpButton1, "Ascultare"));
+	}
+
+	[Fact]
 	public void ListeningFallsBackToGsmWhenTheCarIsNotOnGprs()
 	{
 		Connect();

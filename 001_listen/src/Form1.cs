@@ -390,14 +390,14 @@ namespace listen
 			{
 				string[] splitter=fleet[i].Split('\t');
 				masinile+=(masinile.Length>0?";":"")+splitter[0];
-				useri.Items.Add(new ListViewItem(new string[] {splitter[0],splitter[1],"N","",splitter[2],splitter[3]}));
+				ListViewItem rand=useri.Items.Add(new ListViewItem(new string[] {splitter[0],splitter[1],"N","",splitter[2],splitter[3]}));
 				if(splitter[2].Length>1)
 					if(splitter[3].Length>1)
-						useri.Items[i].BackColor=Color.LightBlue;
+						rand.BackColor=Color.LightBlue;
 					else
-						useri.Items[i].BackColor=Color.BurlyWood;
+						rand.BackColor=Color.BurlyWood;
 				else if(splitter[3].Length>1)
-					useri.Items[i].BackColor=Color.PaleGreen;
+					rand.BackColor=Color.PaleGreen;
 			}	
 
 			try

@@ -315,7 +315,7 @@ namespace listen
                             WebClient wc=new WebClient();
                             try
                             {
-                            wc.DownloadFile("http://"+ips[this.parinte.parinte.server.SelectedIndex]+"/gps/listen.php?car="+parinte.parinte.useri.CheckedItems[0].SubItems[0].Text+"&user="+parinte.parinte.user.Text+"&pass="+parinte.parinte.pass.Text+"&ran_dom="+DateTime.Now.Millisecond.ToString(),System.IO.Directory.GetCurrentDirectory()+System.IO.Path.DirectorySeparatorChar+"temp"+System.IO.Path.DirectorySeparatorChar+"listen.txt");
+                            wc.DownloadFile("http://"+ips[this.parinte.parinte.server.SelectedIndex]+"/gps/listen.php?car="+parinte.parinte.useri.CheckedItems[0].SubItems[0].Text+"&user="+Uri.EscapeDataString(parinte.parinte.user.Text)+"&pass="+Uri.EscapeDataString(parinte.parinte.pass.Text)+"&ran_dom="+DateTime.Now.Millisecond.ToString(),System.IO.Directory.GetCurrentDirectory()+System.IO.Path.DirectorySeparatorChar+"temp"+System.IO.Path.DirectorySeparatorChar+"listen.txt");
                             }
                             catch (Exception ea)
                             {
