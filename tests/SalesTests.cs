@@ -141,6 +141,19 @@ sale  B-04-DDD  2026-11-02 10:00:00  Client Bob<br>X 1 buc  44.00,26.00
 		Choose("car12", "B-01-AAA");
 		Ui.Click(form, "get12");
 		Assert.Equal(new[] { "2026-10-01 08:00:00", "2026-11-02 09:30:00" }, Sales.Select(s => s.Split('|')[1]).OrderBy(d => d));
+		Range(new DateTime(2025, 1, 1), new DateTime(2025, 1, 2));
+		Assert.Empty(Ui.Click(form, "get12"));
+		Assert.Empty(Sales);
+	}
+
+	[Fact]
+	public void APasswordWithReservedCharactersLogsInAndGets()
+	{
+		fleet.Users[0].Password = "a&1+ %41";
+		Connect("a&1+ %41");
+		Range(new DateTime(2026, 11, 4), new DateTime(2026, 11, 30));
+		Assert.Empty(Ui.Click(form, "get12"));
+		Assert.Equal(new[] { "B-03-CCC" }, Sales.Select(s => s.Split('|')[0]));
 	}
 
 	[Fact]

@@ -740,7 +740,7 @@ public class Form1 : System.Windows.Forms.Form
 
 				try
 				{
-						Client.DownloadFile("http://" + servss[server.SelectedIndex] + "/gps/cars_g_sg.php?user=" + user.Text + "&pass=" + pass.Text, Directory.GetCurrentDirectory() + Path.DirectorySeparatorChar + "temp" + Path.DirectorySeparatorChar + "cars.txt");
+						Client.DownloadFile("http://" + servss[server.SelectedIndex] + "/gps/cars_g_sg.php?user=" + Uri.EscapeDataString(user.Text) + "&pass=" + Uri.EscapeDataString(pass.Text), Directory.GetCurrentDirectory() + Path.DirectorySeparatorChar + "temp" + Path.DirectorySeparatorChar + "cars.txt");
 				}
 
 				catch (Exception ex) 
@@ -1096,7 +1096,7 @@ public class Form1 : System.Windows.Forms.Form
 								{
 							
 									if(subgrupuri_masini.Items[jj].SubItems[0].Text == grupuri_subgrupuri.Items[ii].SubItems[1].Text)
-										strSG12 += (strSG12.Replace(subgrupuri_masini.Items[jj].SubItems[1].Text,"").Length == strSG12.Length ? (strSG12.Length > 0 ? "\t" : "") + subgrupuri_masini.Items[jj].SubItems[1].Text : "");
+										strSG12 += (Array.IndexOf(strSG12.Split('\t'), subgrupuri_masini.Items[jj].SubItems[1].Text) < 0 ? (strSG12.Length > 0 ? "\t" : "") + subgrupuri_masini.Items[jj].SubItems[1].Text : "");
 									
 								}
 							}
@@ -1187,7 +1187,7 @@ public class Form1 : System.Windows.Forms.Form
 
 			try
 			{
-				Client.DownloadFile("http://" + servss[server.SelectedIndex] + "/gps/vnz.php?user=" + user.Text + "&pass=" + pass.Text + "&Id_grup=" + Id_grup + "&Id_subgrup=" + Id_subgrup + "&nr_masina=" + nr_masina + "&dela=" + dela + "&panala=" + panala, Directory.GetCurrentDirectory() + Path.DirectorySeparatorChar + "temp" + Path.DirectorySeparatorChar + "cars.txt");
+				Client.DownloadFile("http://" + servss[server.SelectedIndex] + "/gps/vnz.php?user=" + Uri.EscapeDataString(user.Text) + "&pass=" + Uri.EscapeDataString(pass.Text) + "&Id_grup=" + Id_grup + "&Id_subgrup=" + Id_subgrup + "&nr_masina=" + nr_masina + "&dela=" + dela + "&panala=" + panala, Directory.GetCurrentDirectory() + Path.DirectorySeparatorChar + "temp" + Path.DirectorySeparatorChar + "cars.txt");
 			}
 
 			catch (Exception ex) 
@@ -1205,6 +1205,9 @@ public class Form1 : System.Windows.Forms.Form
 			foreach(string linie in words) 
 			{
 				string[] OneLineInformation = linie.Split('\t');
+				// A line without columns (an empty table, or a line break at the end) is no sale
+				if(OneLineInformation.Length < 4)
+					continue;
 						
 				string[] insideString = OneLineInformation[2].Split(';');
 				lst_vanzari.Items.Add(new ListViewItem(new string[] {OneLineInformation[0], OneLineInformation[1], insideString[0],OneLineInformation[2], OneLineInformation[3]}));
