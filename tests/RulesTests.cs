@@ -23,11 +23,18 @@ output  B-01-AAA  1  1,1,30
 	readonly FleetServer.Fleet fleet = Ui.Fleet(Data);
 	readonly rules.Form1 form = new rules.Form1();
 
+	/// <summary>Controls touched from another thread than their own throw, as under a debugger on .NET.</summary>
+	public RulesTests()
+	{
+		Control.CheckForIllegalCrossThreadCalls = true;
+	}
+
 	public void Dispose()
 	{
 		form.RefreshTimer.Stop();
 		form.Dispose();
 		fleet.Stop();
+		Control.CheckForIllegalCrossThreadCalls = false;
 	}
 
 	T Get<T>(string name) => Ui.Get<T>(form, name);
@@ -96,6 +103,42 @@ output  B-01-AAA  1  1,1,30
 		Ui.Pump(4500);
 		Assert.Equal("3,90", Row("B-01-AAA").SubItems[3].Text);
 		Assert.Equal("", Row("B-02-BBB").SubItems[3].Text);
+	}
+
+	[Fact]
+	public void AutoRefreshShowsAServerErrorOnceUntilItIsClosed()
+	{
+		Connect();
+		fleet.Users[0].Password = "alta";
+		int most = 0;
+		var end = DateTime.Now.AddSeconds(7);
+		var watch = new Timer { Interval = 100 };
+		watch.Tick += (s, e) =>
+		{
+			var boxes = Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name.Contains("MessageBox")).ToList();
+			most = Math.Max(most, boxes.Count);
+			if (DateTime.Now > end)
+				boxes.ForEach(b => b.Close());
+		};
+		watch.Start();
+		Ui.Pump(7500);
+		watch.Stop();
+		Assert.Equal(1, most);
+	}
+
+	[Fact]
+	public void APasswordWithReservedCharactersLogsInRestartsAndRefreshes()
+	{
+		fleet.Users[0].Password = "a&1+ %41";
+		Connect("admin", "a&1+ %41");
+		Row("B-01-AAA").Checked = true;
+		Assert.Equal(new[] { "Restart trimis la:\r\nB-01-AAA" }, Ui.Click(form, "xpButton2"));
+		fleet.Find("B-01-AAA").Pending = "3,90";
+		Assert.Empty(Ui.Run(() => Ui.Pump(4500)));
+		Assert.Equal("3,90", Row("B-01-AAA").SubItems[3].Text);
+		fleet.Find("B-02-BBB").Online = true;
+		Assert.Empty(Ui.Click(form, "xpButton3"));
+		Assert.Equal("Y", Row("B-02-BBB").SubItems[1].Text);
 	}
 
 	[Fact]
@@ -308,6 +351,9 @@ output  B-01-AAA  1  1,1,30
 			d.io_tip.Text = "Clasic";
 			d.io_nr.Value = 2;
 			save.PerformClick();
+			d.io_nr.Value = 4;
+			d.io_tel.Text = "0040722333444";
+			save.PerformClick();
 		});
 		Assert.Equal(new[]
 		{
@@ -318,7 +364,8 @@ output  B-01-AAA  1  1,1,30
 			"Daca alegeti un I ca alarma dubla atunci pozitia trebuie sa fie neaparat 1 sau 2",
 			"I-ul 2 exista deja in lista",
 		}, told);
-		Assert.Equal(3, form.io_list.Items.Count);
+		Assert.Equal(4, form.io_list.Items.Count);
+		Assert.StartsWith("4 I 0,0040722333444,", IoList.Last());
 	}
 
 	[Fact]

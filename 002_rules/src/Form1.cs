@@ -116,6 +116,9 @@ namespace rules
             RefreshTimer= new System.Timers.Timer();
             RefreshTimer.Elapsed += new System.Timers.ElapsedEventHandler(DisplayTimeEvent);
             RefreshTimer.Interval = 3000;
+            //  Verificarea ruleaza pe firul ferestrei si timer-ul e repornit abia dupa ce ea s-a terminat
+            RefreshTimer.SynchronizingObject = this;
+            RefreshTimer.AutoReset = false;
 			this.Size=new System.Drawing.Size(270,100);
 			
             //  Preluam din fisierul de configurare "server.txt" numele si IP-urile serverelor disponibile
@@ -1270,7 +1273,8 @@ namespace rules
 				WebRequest request = WebRequest.Create(url);			
 				request.ContentType = "application/x-www-form-urlencoded";
 				StringBuilder buff = new StringBuilder();
-				char [] toEncode = new Char[] {'?', '=', '&'};
+				//	Valorile libere vin deja codate cu Uri.EscapeDataString, asa ca '%' trece neschimbat
+				char [] toEncode = new Char[] {'?', '=', '&', '%'};
 				byte [] bytes = null;
 				if (payload != null) 
 				{
@@ -1348,7 +1352,7 @@ namespace rules
             //  1.  Downodam masinile userului logat a caror status le va fi modificat
             try
             {
-                myReqFTP.DownloadFile("http://" + mini[server.SelectedIndex] + "/gps/cars_rules.php?user=" + user.Text + "&pass=" + pass.Text + "&ran_dom=" + DateTime.Now.Millisecond.ToString(), System.IO.Directory.GetCurrentDirectory() + System.IO.Path.DirectorySeparatorChar + "temp" + System.IO.Path.DirectorySeparatorChar + "cars.txt");
+                myReqFTP.DownloadFile("http://" + mini[server.SelectedIndex] + "/gps/cars_rules.php?user=" + Uri.EscapeDataString(user.Text) + "&pass=" + Uri.EscapeDataString(pass.Text) + "&ran_dom=" + DateTime.Now.Millisecond.ToString(), System.IO.Directory.GetCurrentDirectory() + System.IO.Path.DirectorySeparatorChar + "temp" + System.IO.Path.DirectorySeparatorChar + "cars.txt");
             }
             catch (Exception ex)
             {
@@ -1712,7 +1716,7 @@ namespace rules
 			WebClient myReqFTP = new WebClient();				
 			try
 			{
-				myReqFTP.DownloadFile("http://"+mini[server.SelectedIndex]+"/gps/restart.php?cars="+cars+"&user="+user.Text+"&pass="+pass.Text+"&ran_dom="+DateTime.Now.Millisecond.ToString(),System.IO.Directory.GetCurrentDirectory()+System.IO.Path.DirectorySeparatorChar+"temp"+System.IO.Path.DirectorySeparatorChar+"restart.txt");
+				myReqFTP.DownloadFile("http://"+mini[server.SelectedIndex]+"/gps/restart.php?cars="+cars+"&user="+Uri.EscapeDataString(user.Text)+"&pass="+Uri.EscapeDataString(pass.Text)+"&ran_dom="+DateTime.Now.Millisecond.ToString(),System.IO.Directory.GetCurrentDirectory()+System.IO.Path.DirectorySeparatorChar+"temp"+System.IO.Path.DirectorySeparatorChar+"restart.txt");
 			}
 			catch (Exception ex)
 			{
@@ -1740,7 +1744,7 @@ namespace rules
             //  1.  Downodam masinile userului logat a caror status le va fi modificat
             try
             {
-                myReqFTP.DownloadFile("http://" + mini[server.SelectedIndex] + "/gps/cars_rules.php?user=" + user.Text + "&pass=" + pass.Text + "&ran_dom=" + DateTime.Now.Millisecond.ToString(), System.IO.Directory.GetCurrentDirectory() + System.IO.Path.DirectorySeparatorChar + "temp" + System.IO.Path.DirectorySeparatorChar + "cars.txt");
+                myReqFTP.DownloadFile("http://" + mini[server.SelectedIndex] + "/gps/cars_rules.php?user=" + Uri.EscapeDataString(user.Text) + "&pass=" + Uri.EscapeDataString(pass.Text) + "&ran_dom=" + DateTime.Now.Millisecond.ToString(), System.IO.Directory.GetCurrentDirectory() + System.IO.Path.DirectorySeparatorChar + "temp" + System.IO.Path.DirectorySeparatorChar + "cars.txt");
             }
             catch (Exception ex)
             {
@@ -1817,12 +1821,13 @@ namespace rules
 		{
 			string[] mini = servere.Split('\t');
 			string pagetext="http://"+mini[server.SelectedIndex]+"/gps/verrules.php";
-			string post="rol="+Id_rol+"&user="+user.Text+"&pass="+pass.Text+"&ran_dom="+DateTime.Now.Millisecond.ToString();
+			string post="rol="+Id_rol+"&user="+Uri.EscapeDataString(user.Text)+"&pass="+Uri.EscapeDataString(pass.Text)+"&ran_dom="+DateTime.Now.Millisecond.ToString();
 			string httpdate=getPage(pagetext,post);
 			httpdate=httpdate.Substring(httpdate.IndexOf("<body>")+6);
 			if(httpdate.IndexOf("Eroare")>=0)
 			{
 				System.Windows.Forms.MessageBox.Show(httpdate);
+				RefreshTimer.Start();
 				return ;
 			}
 			httpdate=httpdate.Substring(0,httpdate.IndexOf("</body>")).Replace("<br>","\n").Replace("<>","\t");
@@ -1839,6 +1844,7 @@ namespace rules
 						break;
 					}
 			}
+			RefreshTimer.Start();
 		}
 
 		private void useri_DoubleClick(object sender, System.EventArgs e)

@@ -347,9 +347,9 @@ namespace rules
 
 				try
 				{
-					// An empty phone passes; otherwise it must parse as an int, or the save stops.
+					// An empty phone passes; otherwise it must parse as a long, or the save stops.
 					if(this.io_tel.Text.Length > 0)
-						int.Parse(this.io_tel.Text);
+						long.Parse(this.io_tel.Text);
 				}
 				catch
 				{
