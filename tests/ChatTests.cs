@@ -28,8 +28,15 @@ carmsg  B-04-XXX  2026-12-10 08:00:00  Alta flota
 	readonly FleetServer.Fleet fleet = Ui.Fleet(Data);
 	readonly List<Form> forms = new List<Form>();
 
+	/// <summary>Controls touched from another thread than their own throw, as under a debugger on .NET.</summary>
+	public ChatTests()
+	{
+		Control.CheckForIllegalCrossThreadCalls = true;
+	}
+
 	public void Dispose()
 	{
+		Control.CheckForIllegalCrossThreadCalls = false;
 		foreach (Form f in forms)
 		{
 			(f as chat.Form1)?.RefreshTimer.Stop();
@@ -92,6 +99,15 @@ carmsg  B-04-XXX  2026-12-10 08:00:00  Alta flota
 	}
 
 	[Fact]
+	public void APasswordWithReservedCharactersLogsIn()
+	{
+		fleet.Users[0].Password = "a&1+ %41";
+		var form = Connect("ana", "a&1+ %41");
+		Assert.Equal(3, form.useri.Items.Count);
+		Assert.Equal("7", form.iddisp);
+	}
+
+	[Fact]
 	public void SendGoesToTheCheckedOnlineCars()
 	{
 		var form = Connect();
@@ -105,6 +121,9 @@ carmsg  B-04-XXX  2026-12-10 08:00:00  Alta flota
 		Assert.Equal(new[] { "Server-ul a raspuns:\r\nMesajul a fost trimis la: B-01-AAA, B-03-CCC" }, Ui.Click(form, "send"));
 		Assert.Equal(new[] { "B-01-AAA ana Treceti pe la depozit", "B-03-CCC ana Treceti pe la depozit" }, fleet.Records["tocar"].Select(m => m[0] + " " + m[2] + " " + m[3]));
 		Assert.Matches(@"^\[User<>\d{4}-\d\d-\d\d \d\d:\d\d:\d\d\]: Treceti pe la depozit$", Lines(Ui.Get<RichTextBox>(form, "discutie")).Single());
+		text.Text = "1+1 & 50%";
+		Ui.Click(form, "send");
+		Assert.Equal("1+1 & 50%", fleet.Records["tocar"].Last()[3]);
 	}
 
 	[Fact]
@@ -176,9 +195,53 @@ carmsg  B-04-XXX  2026-12-10 08:00:00  Alta flota
 		Assert.Matches(@"^\[Dispecer Ana<>[0-9: -]{19}\]: Buna ziua$", Lines(ion.discutie).Single());
 		Assert.Equal(new[] { "Nici un mesaj nou" }, Ui.Click(ion, "xpButton4"));
 		fleet.Records["dispmsg"].Add(new[] { "7", "8", "2099-01-01 00:00:00", "Din nou" });
+		fleet.Records["dispmsg"].Add(new[] { "7", "8", "2099-01-01 00:00:01", "Si inca o data" });
 		ion.RefreshTimerD.Start();
 		Ui.Pump(4000);
-		Assert.Equal("[Dispecer Ana<>2099-01-01 00:00:00]: Din nou", Lines(ion.discutie).Last());
+		Assert.Equal(new[] { "[Dispecer Ana<>2099-01-01 00:00:00]: Din nou", "[Dispecer Ana<>2099-01-01 00:00:01]: Si inca o data" }, Lines(ion.discutie).Skip(1));
+	}
+
+	[Fact]
+	public void ExitStopsTheDispatchersTimer()
+	{
+		var window = Dispatchers(Connect());
+		window.RefreshTimerD.Start();
+		Assert.Empty(Ui.Click(window, "xpButton2"));
+		Assert.True(window.IsDisposed);
+		Assert.False(window.RefreshTimerD.Enabled);
+	}
+
+	[Fact]
+	public void FormsAndMessagesKeepReservedCharacters()
+	{
+		var ana = Dispatchers(Connect());
+		var ion = Dispatchers(Connect("ion", "i1"));
+		Ui.Click(ana, "sendf", f =>
+		{
+			var form = (chat.Formular)f;
+			form.cbxdisp.Text = "Dispecer Ion";
+			form.nr_fisa.Text = "14";
+			form.primeste.Text = "Ana & Maria";
+			form.facutade.Text = "Pop+Ion";
+			form.strada.Text = "Str. 50%";
+			form.sendto.PerformClick();
+		});
+		string sent = fleet.Records["dispmsg"].Single()[3];
+		Assert.Contains(";Ana & Maria;Pop+Ion;Str. 50%;", sent);
+		Assert.Equal(sent, fleet.Records["displog"].Single()[4]);
+		Ui.Click(ion, "xpButton4");
+		ion.lstformulare.Items[0].Selected = true;
+		Ui.Handler(ion, "lstformulare_DoubleClick", f =>
+		{
+			var form = (chat.Formular)f;
+			form.modrezolvare.Text = "Apa & nisip";
+			form.replay.PerformClick();
+		});
+		Assert.EndsWith(";Apa & nisip)", fleet.Records["dispmsg"].Last()[3]);
+		Ui.Get<RichTextBox>(ion, "mesaj").Text = "1+1 & 50%";
+		ion.lstdisp.Items[0].Checked = true;
+		Ui.Click(ion, "send");
+		Assert.Equal("1+1 & 50%", fleet.Records["dispmsg"].Last()[3]);
 	}
 
 	/// <summary>The fields of a form as they show, nr_fisa to modrezolvare.</summary>

@@ -54,6 +54,8 @@ namespace chat
 			this.RefreshTimer.Elapsed += new System.Timers.ElapsedEventHandler(DisplayTimeEvent);
 			//Se defineste intervalul la care se va declansa evenimentul un eveniment DisplayTimeEvent este de 3000 ms (3 sec)
 			RefreshTimer.Interval = 3000;
+			//Evenimentul ruleaza pe firul ferestrei, unde sunt controalele pe care le modifica
+			RefreshTimer.SynchronizingObject = this;
 
 			try
 			{
@@ -414,8 +416,8 @@ namespace chat
 					req.ContentType = "application/x-www-form-urlencoded";
 					StringBuilder data = new StringBuilder();
 
-					//encode parameters
-					char[] reserved = {'?', '=', '&'};
+					//encode parameters; valorile libere vin deja codate cu Uri.EscapeDataString, asa ca '%' trece neschimbat
+					char[] reserved = {'?', '=', '&', '%'};
 					byte[] buffer = null;
 					int i = 0;
 					int j;
@@ -447,8 +449,8 @@ namespace chat
 					resp = req.GetResponse();
 					Stream             receiveStream = resp.GetResponseStream();
 					// Pipes the stream to a higher level stream reader with the required encoding format. 
-					// ascii = encoding
-					Encoding encode = System.Text.Encoding.GetEncoding("ascii");
+					// UTF-8 = encoding, la fel ca textul trimis
+					Encoding encode = System.Text.Encoding.UTF8;
 					StreamReader readStream = new StreamReader(receiveStream,encode);
 					Char[] read = new Char[256];
 					// Read 256 charcters at a time.    
@@ -503,7 +505,7 @@ namespace chat
 				string s;
 				try
 				{
-					myWebClient.DownloadFile("http://"+dirs[server.SelectedIndex]+"/gps/cars_g_sg.php?user="+user.Text+"&pass="+pass.Text, System.IO.Directory.GetCurrentDirectory()+Path.DirectorySeparatorChar+"temp"+Path.DirectorySeparatorChar+"cars.txt");
+					myWebClient.DownloadFile("http://"+dirs[server.SelectedIndex]+"/gps/cars_g_sg.php?user="+Uri.EscapeDataString(user.Text)+"&pass="+Uri.EscapeDataString(pass.Text), System.IO.Directory.GetCurrentDirectory()+Path.DirectorySeparatorChar+"temp"+Path.DirectorySeparatorChar+"cars.txt");
 				}
 				catch(Exception er)
 				{
@@ -567,7 +569,7 @@ namespace chat
 						//Citire cerere-raspuns dispeceri
 						try
 						{
-							myWebClient.DownloadFile("http://"+dirs[server.SelectedIndex]+"/gps/edisp.php?user="+user.Text+"&pass="+pass.Text, System.IO.Directory.GetCurrentDirectory()+Path.DirectorySeparatorChar+"temp"+Path.DirectorySeparatorChar+"edisp.txt");
+							myWebClient.DownloadFile("http://"+dirs[server.SelectedIndex]+"/gps/edisp.php?user="+Uri.EscapeDataString(user.Text)+"&pass="+Uri.EscapeDataString(pass.Text), System.IO.Directory.GetCurrentDirectory()+Path.DirectorySeparatorChar+"temp"+Path.DirectorySeparatorChar+"edisp.txt");
 						}
 						catch(Exception er)
 						{
@@ -639,7 +641,7 @@ namespace chat
 				{
 					string[] dirs=servere.Split('\t');
 					//Transmit mesajul serverului
-					string ret=getPage("http://"+dirs[server.SelectedIndex]+"/gps/serial.php","cars="+masini+"&user="+user.Text.ToLower()+"&text="+mesaj.Text+"&ran_dom="+DateTime.Now.ToString());
+					string ret=getPage("http://"+dirs[server.SelectedIndex]+"/gps/serial.php","cars="+masini+"&user="+Uri.EscapeDataString(user.Text.ToLower())+"&text="+Uri.EscapeDataString(mesaj.Text)+"&ran_dom="+DateTime.Now.ToString());
 					ret=ret.Substring(ret.IndexOf("<body>")+6);
 					MessageBox.Show("Server-ul a raspuns:\r\n"+ret.Replace("</body></html>",""));
 					discutie.AppendText("[User<>"+DateTimeToStringMySQL(DateTime.Now)+"]: "+mesaj.Text+"\r\n");
@@ -780,6 +782,8 @@ namespace chat
 		//Inlocuiesc caracterele necorespunzatoare
 		private void mesaj_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
+			int pozitie=mesaj.SelectionStart;
+			string scris=mesaj.Text;
 			//Inlocuiesc ()
 			mesaj.Text=mesaj.Text.Replace(")","}").Replace("(","{");
 			//Inlocuiesc []
@@ -794,8 +798,8 @@ namespace chat
 			mesaj.Text=mesaj.Text.Replace("\'","`");
 			//Inlocuiesc \r\n -end of line
 			mesaj.Text=mesaj.Text.Replace("\r","").Replace("\n","");
-			//Pozitionez cursorul la sfarsit
-			mesaj.SelectionStart=mesaj.Text.Length;
+			//Pozitionez cursorul la sfarsit daca textul s-a schimbat, altfel il las unde era
+			mesaj.SelectionStart=(mesaj.Text==scris ? pozitie : mesaj.Text.Length);
 		}
 		//Apelez fereastra de dispeceri
 		private void dispeceri_Click(object sender, System.EventArgs e)

@@ -720,6 +720,9 @@ namespace chat
             if( cui.Text.IndexOf(";")>=0 ){ 
                 MessageBox.Show("Numele persoanei careia i s-a raportat cazul nu poate contine caracterul `;`!"); return;
             }
+            if( modrezolvare.Text.IndexOf(";")>=0 ){ 
+                MessageBox.Show("Textul cu modul de rezolvare nu poate contine caracterul `;`!"); return;
+            }
             // A report can be sent only while the stage is "0". Replay moves it to "1".
             if(this.etapa!="0"){
                 MessageBox.Show("Aceasta alarma a fost deja rezolvata!");return;
@@ -749,8 +752,8 @@ namespace chat
                     // row is added to lstformulare only after a successful answer.
                     try{
                         ret=parinte.parinte.getPage("http://" + parinte.lstdisp.Items[i].SubItems[1].Text + "/gps/txttodisp.php","idds=" + parinte.iddisp + "&idd=" 
-                            + parinte.lstdisp.Items[i].SubItems[2].Text + "&user=" + parinte.user 
-                            + "&text=" + txt + "&ran_dom=" + (System.DateTime.Now).ToString()
+                            + parinte.lstdisp.Items[i].SubItems[2].Text + "&user=" + Uri.EscapeDataString(parinte.user) 
+                            + "&text=" + Uri.EscapeDataString(txt) + "&ran_dom=" + (System.DateTime.Now).ToString()
                             );
                         // Keeps the text after "<body>". The 6 is the length of "<body>".
                         ret=ret.Substring(ret.IndexOf("<body>")+6);
@@ -770,8 +773,8 @@ namespace chat
             // This runs after the loop whether or not the dispatchers answered. dispss holds every
             // matched id, including those whose send failed, and is empty when no row matched.
             try{
-                ok=parinte.parinte.getPage("http://" + parinte.server + "/gps/txtdisp.php","idd=" + parinte.iddisp + "&user=" + parinte.user 
-                    + "&disps=" + dispss + "&text=" + txt + "&ran_dom=" + (System.DateTime.Now).ToString()
+                ok=parinte.parinte.getPage("http://" + parinte.server + "/gps/txtdisp.php","idd=" + parinte.iddisp + "&user=" + Uri.EscapeDataString(parinte.user) 
+                    + "&disps=" + dispss + "&text=" + Uri.EscapeDataString(txt) + "&ran_dom=" + (System.DateTime.Now).ToString()
                     );
                 ok=ok.Substring(ok.IndexOf("<body>")+6);
                 // The chat line is written only when the central server call did not throw.
@@ -814,8 +817,8 @@ namespace chat
                     dispss+=parinte.lstdisp.Items[i].SubItems[2].Text;
                     try{
                         ret=parinte.parinte.getPage("http://" + parinte.lstdisp.Items[i].SubItems[1].Text + "/gps/txttodisp.php","idds=" + parinte.iddisp + "&idd=" 
-                            + parinte.lstdisp.Items[i].SubItems[2].Text + "&user=" + parinte.user 
-                            + "&text=" + txt + "&ran_dom=" + (System.DateTime.Now).ToString()
+                            + parinte.lstdisp.Items[i].SubItems[2].Text + "&user=" + Uri.EscapeDataString(parinte.user) 
+                            + "&text=" + Uri.EscapeDataString(txt) + "&ran_dom=" + (System.DateTime.Now).ToString()
                             );
                         ret=ret.Substring(ret.IndexOf("<body>")+6);
                         MessageBox.Show(parinte.lstdisp.Items[i].SubItems[0].Text + " a raspuns:\r\n" + ret.Replace("</body></html>",""));
@@ -830,8 +833,8 @@ namespace chat
                 }
             }//next i
             try{
-                ok=parinte.parinte.getPage("http://" + parinte.server + "/gps/txtdisp.php","idd=" + parinte.iddisp + "&user=" + parinte.user 
-                    + "&disps=" + dispss + "&text=" + txt + "&ran_dom=" + (System.DateTime.Now).ToString()
+                ok=parinte.parinte.getPage("http://" + parinte.server + "/gps/txtdisp.php","idd=" + parinte.iddisp + "&user=" + Uri.EscapeDataString(parinte.user) 
+                    + "&disps=" + dispss + "&text=" + Uri.EscapeDataString(txt) + "&ran_dom=" + (System.DateTime.Now).ToString()
                     );
                 ok=ok.Substring(ok.IndexOf("<body>")+6);
                 parinte.discutie.AppendText("[Eu<>" + parinte.DateTimeToStringMySQL(System.DateTime.Now) + "]: Trimis formular " + nr_fisa.Text +"\r\n");

@@ -54,10 +54,11 @@ namespace chat
 			//
 			InitializeComponent();
 			this.parinte=parinte;
-			// Polls for new messages every 3000 ms without prompts.
+			// Polls for new messages every 3000 ms without prompts, on the window's own thread.
 			RefreshTimerD=new System.Timers.Timer();
 			RefreshTimerD.Elapsed+=new ElapsedEventHandler(this.DisplayTimeEvent);
 			RefreshTimerD.Interval =3000;
+			RefreshTimerD.SynchronizingObject=this;
 			RefreshTimerD.Start();
 		}
 
@@ -68,6 +69,7 @@ namespace chat
 		{
 			if( disposing )
 			{
+				RefreshTimerD.Dispose();
 				if(components != null)
 				{
 					components.Dispose();
@@ -394,7 +396,7 @@ namespace chat
 						{
 							// Each checked dispatcher gets the message on its own server. A
 							// failure is reported and the loop goes on with the next one.
-							string ret=parinte.getPage("http://"+lstdisp.Items[i].SubItems[1].Text+"/gps/"+"txttodisp.php","idds="+this.iddisp+"&idd="+lstdisp.Items[i].SubItems[2].Text+"&user="+user+"&text="+mesaj.Text+"&ran_dom="+DateTime.Now.ToString());
+							string ret=parinte.getPage("http://"+lstdisp.Items[i].SubItems[1].Text+"/gps/"+"txttodisp.php","idds="+this.iddisp+"&idd="+lstdisp.Items[i].SubItems[2].Text+"&user="+Uri.EscapeDataString(user)+"&text="+Uri.EscapeDataString(mesaj.Text)+"&ran_dom="+DateTime.Now.ToString());
 							ret = ret.Substring(ret.IndexOf("<body>")+6);
 							MessageBox.Show(lstdisp.Items[i].SubItems[0].Text+" a raspuns:\r\n"+ret.Replace("</body></html>",""));
 						}
@@ -407,7 +409,7 @@ namespace chat
 				{
 					// Logs the message once on the own server with the comma-separated recipient
 					// ids.
-					string ret=parinte.getPage("http://"+server+"/gps/"+"txtdisp.php","idd="+this.iddisp+"&user="+user+"&disps="+lista+"&text="+mesaj.Text+"&ran_dom="+DateTime.Now.ToString());
+					string ret=parinte.getPage("http://"+server+"/gps/"+"txtdisp.php","idd="+this.iddisp+"&user="+Uri.EscapeDataString(user)+"&disps="+lista+"&text="+Uri.EscapeDataString(mesaj.Text)+"&ran_dom="+DateTime.Now.ToString());
 					ret = ret.Substring(ret.IndexOf("<body>")+6);
 					// The "[Eu<>" prefix lets refre skip own lines when it looks for the last
 					// received timestamp.
@@ -525,12 +527,15 @@ namespace chat
 
 		private void mesaj_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
-			// Brackets, parentheses and semicolons frame chat lines and form fields, "&" would
-			// split the query string and line breaks would split messages, so they are replaced as
-			// the user types.
+			// Brackets, parentheses and semicolons frame chat lines and form fields and line breaks
+			// would split messages, so they are replaced as the user types, and so are "&" and
+			// quotes.
+			int pozitie=mesaj.SelectionStart;
+			string scris=mesaj.Text;
 			mesaj.Text=mesaj.Text.Replace(")","}").Replace("(","{").Replace("[","{").Replace("]","}").Replace(";",",").Replace("&","and").Replace("\"","`").Replace("'","`").Replace("\r","").Replace("\n","");
-			// Setting Text moves the caret, so it is put back at the end.
-			mesaj.SelectionStart = mesaj.Text.Length;
+			// Setting Text moves the caret, so it is put back where it was, or at the end when the
+			// text changed.
+			mesaj.SelectionStart = (mesaj.Text==scris ? pozitie : mesaj.Text.Length);
 		}
 
 		private void sendf_Click(object sender, System.EventArgs e)
