@@ -97,11 +97,16 @@ public class LoadTests : IDisposable
 	[Fact]
 	public void AMissingReportIsNamed()
 	{
-		File.Delete(Path.Combine(dir, "conflicte", "temp", "raport_geozone.txt"));
+		string geozone = Path.Combine(dir, "conflicte", "temp", "raport_geozone.txt");
+		File.Delete(geozone);
 		Fill();
 		Assert.Equal(new[] { "The raport_geozone.txt file don't exist!" }, Ui.Click(form, "buttonConectare"));
-		Assert.Single(Rows("waiting_situation"));
+		Assert.Empty(Rows("waiting_situation"));
 		Assert.Empty(Rows("geopoints_situation"));
+		File.WriteAllLines(geozone, Reports["raport_geozone"]);
+		Assert.Equal(new[] { "All data are in database" }, Ui.Click(form, "buttonConectare"));
+		Assert.Equal(2, Rows("general_situation").Length);
+		Assert.Single(Rows("waiting_situation"));
 	}
 
 	[Fact]

@@ -263,6 +263,9 @@ namespace load
 
             if( Autentificare(textBoxServer.Text, textBoxBaza.Text, textBoxCont.Text, textBoxParola.Text) )
 		          { 
+		            // The reports go in as one transaction: a missing report closes the connection, which
+		            // drops the rows already inserted, so the next upload does not insert them twice.
+		            new MySQLCommand("START TRANSACTION", conexiune).ExecuteNonQuery();
 //	#################//					general_situation			////////////////////
 
 		            if( File.Exists( Directory.GetCurrentDirectory() + System.IO.Path.DirectorySeparatorChar + "conflicte" + System.IO.Path.DirectorySeparatorChar + "temp" + System.IO.Path.DirectorySeparatorChar + "raport_global.txt" ) )
@@ -284,6 +287,7 @@ namespace load
                 }
 		            else{
 		              MessageBox.Show("The raport_global.txt file dont exist!");
+		              conexiune.Close();
 		              return;
 		              }
 //	#################//					io_situation			////////////////////
@@ -307,6 +311,7 @@ namespace load
                 }
 		            else{
 		              MessageBox.Show("The raport_io.txt file dont exist!");
+		              conexiune.Close();
 		              return;
 		              }
 //	#################//					tracking_situation			////////////////////
@@ -471,6 +476,7 @@ namespace load
                 }
 		            else{
 		              MessageBox.Show("The raport_deplasare.txt file don't exist!");
+		              conexiune.Close();
 		              return;
 		              }
 		            
@@ -514,6 +520,7 @@ namespace load
                 }
 		            else{
 		              MessageBox.Show("The raport_stationari.txt file don't exist!");
+		              conexiune.Close();
 		              return;
 		              }
 
@@ -553,6 +560,7 @@ namespace load
                 }
 		            else{
 		              MessageBox.Show("The raport_geozone.txt file don't exist!");
+		              conexiune.Close();
 		              return;
 		              }
 		  //	#################//					geopoints_situation			////////////////////
@@ -603,6 +611,7 @@ namespace load
                 }
 		            else{
 		              MessageBox.Show("The raport_geopuncte.txt file don't exist!");
+		              conexiune.Close();
 		              return;
 		              }
 		              
@@ -641,11 +650,13 @@ namespace load
                 }
 		            else{
 		              MessageBox.Show("The raport_conflicte.txt file don't exist!");
+		              conexiune.Close();
 		              return;
 		              }
 
 						  /////-------end- uploads -------///////////
 							
+							new MySQLCommand("COMMIT", conexiune).ExecuteNonQuery();
 							MessageBox.Show("All data are in database");
 							this.facut = true;
 							

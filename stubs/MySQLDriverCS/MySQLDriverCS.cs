@@ -10,7 +10,8 @@ namespace MySQLDriverCS
 
 		public MySQLConnectionString(string server, string database, string user, string password)
 		{
-			builder = new MySqlConnectionStringBuilder { Server = server, Database = database, UserID = user, Password = password };
+			// No pooling, so that Close ends the session on the server, and with it any transaction left open.
+			builder = new MySqlConnectionStringBuilder { Server = server, Database = database, UserID = user, Password = password, Pooling = false };
 		}
 
 		public string AsString
@@ -31,6 +32,11 @@ namespace MySQLDriverCS
 		public void Open()
 		{
 			connection.Open();
+		}
+
+		public void Close()
+		{
+			connection.Close();
 		}
 	}
 
