@@ -28,15 +28,8 @@ carmsg  B-04-XXX  2026-12-10 08:00:00  Alta flota
 	readonly FleetServer.Fleet fleet = Ui.Fleet(Data);
 	readonly List<Form> forms = new List<Form>();
 
-	/// <summary>Controls touched from another thread than their own throw, as under a debugger on .NET.</summary>
-	public ChatTests()
-	{
-		Control.CheckForIllegalCrossThreadCalls = true;
-	}
-
 	public void Dispose()
 	{
-		Control.CheckForIllegalCrossThreadCalls = false;
 		foreach (Form f in forms)
 		{
 			(f as chat.Form1)?.RefreshTimer.Stop();

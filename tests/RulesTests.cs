@@ -23,18 +23,11 @@ output  B-01-AAA  1  1,1,30
 	readonly FleetServer.Fleet fleet = Ui.Fleet(Data);
 	readonly rules.Form1 form = new rules.Form1();
 
-	/// <summary>Controls touched from another thread than their own throw, as under a debugger on .NET.</summary>
-	public RulesTests()
-	{
-		Control.CheckForIllegalCrossThreadCalls = true;
-	}
-
 	public void Dispose()
 	{
 		form.RefreshTimer.Stop();
 		form.Dispose();
 		fleet.Stop();
-		Control.CheckForIllegalCrossThreadCalls = false;
 	}
 
 	T Get<T>(string name) => Ui.Get<T>(form, name);

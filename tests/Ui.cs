@@ -11,6 +11,12 @@ using Xunit;
 
 static class Ui
 {
+	/// <summary>Controls touched from another thread than their own throw, as under a debugger on .NET.</summary>
+	static Ui()
+	{
+		Control.CheckForIllegalCrossThreadCalls = true;
+	}
+
 	/// <summary>
 	/// Runs act (a click) while a timer closes every message box it shows, and returns their
 	/// texts. Any other window that opens is handed to dialog inside its own message loop, then
