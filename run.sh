@@ -12,13 +12,28 @@ build() {
 	dotnet build "$ROOT/fleet.sln" -v q -nologo
 }
 
+# True when an X server answers on $DISPLAY's local socket.
+xalive() {
+	local n=${DISPLAY#*:}
+	python3 -c 'import socket, sys; socket.socket(socket.AF_UNIX).connect(sys.argv[1])' "/tmp/.X11-unix/X${n%%.*}" 2>/dev/null
+}
+
+# Uses $DISPLAY when a server answers there, else Xvfb on :99, started (over a stale lock) and waited for.
 display() {
-	if [ -z "${DISPLAY:-}" ]; then
-		export DISPLAY=:99
-		if [ ! -e /tmp/.X11-unix/X99 ]; then
-			Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &
-			sleep 2
-		fi
+	local i
+	if [ -n "${DISPLAY:-}" ] && xalive; then return 0; fi
+	export DISPLAY=:99
+	if ! xalive; then
+		rm -f /tmp/.X99-lock /tmp/.X11-unix/X99
+		mkdir -p "$RUN"
+		Xvfb :99 -screen 0 1280x1024x24 -nolisten tcp >"$RUN/xvfb.log" 2>&1 &
+		for i in $(seq 60); do
+			xalive && return 0
+			sleep 0.5
+		done
+		cat "$RUN/xvfb.log" >&2
+		echo "Xvfb did not start on :99" >&2
+		return 1
 	fi
 }
 
