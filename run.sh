@@ -40,7 +40,7 @@ display() {
 # Starts the fleet stand-in on the port server.txt names, with the example data, unless it runs.
 fleet() {
 	local port
-	port=$(cut -f2 "$ROOT/001_listen/server.txt" | head -n 1 | cut -d: -f2)
+	port=$(cut -f2 "$ROOT/listen/server.txt" | head -n 1 | cut -d: -f2)
 	if ! (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null; then
 		mkdir -p "$RUN"
 		nohup mono "$ROOT/stubs/FleetServer/bin/Debug/net48/FleetServer.exe" "$port" >"$RUN/fleet.log" 2>&1 &
@@ -70,13 +70,13 @@ db() {
 		echo "CREATE USER IF NOT EXISTS 'load'@'127.0.0.1' IDENTIFIED BY 'load';"
 		echo "GRANT ALL PRIVILEGES ON *.* TO 'load'@'localhost', 'load'@'127.0.0.1';"
 		echo "USE rapoarte;"
-		cat "$ROOT/003_load/schema.sql"
+		cat "$ROOT/load/schema.sql"
 	} | mariadb --socket="$sock" -u root
 }
 
 program() {
 	local name=$1 dir
-	dir=$(ls -d "$ROOT"/0*_"$name")
+	dir="$ROOT/$name"
 	[ -f "$dir/bin/Debug/net48/$name.exe" ] || build
 	mkdir -p "$RUN/$name/temp"
 	[ ! -f "$dir/server.txt" ] || cp "$dir/server.txt" "$RUN/$name/"

@@ -1,4 +1,4 @@
-// Stand-in for the MySQLDriverCS driver: the members 003_load calls, handed on to MySqlConnector.
+// Stand-in for the MySQLDriverCS driver: the members load calls, handed on to MySqlConnector.
 using System;
 using MySqlConnector;
 
