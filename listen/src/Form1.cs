@@ -26,8 +26,7 @@ namespace listen
 					string s;
 					while((s=sr.ReadLine())!=null)
 					{
-						string str=s;
-						string[] arrstr=str.Split('\t');
+						string[] arrstr=s.Split('\t');
 						server.Items.Add(arrstr[0]);
 						if(servere.Length>0)
 							servere=servere+"\t"+arrstr[1];
@@ -436,18 +435,18 @@ namespace listen
 
 		private void xpButton2_Click(object sender, System.EventArgs e)
 		{
-			Help test=new Help();
+			Help formnou=new Help();
 			
-			test.mesaj.Text="\tPentru a vedea ce reguli si servicii sunt existente pe o masina bifati masina dorita si apasati pe butonul Servicii\r\n\t";
-			test.xpButton1.Select();
-			test.ShowDialog();
+			formnou.mesaj.Text="\tPentru a vedea ce reguli si servicii sunt existente pe o masina bifati masina dorita si apasati pe butonul Servicii\r\n\t";
+			formnou.xpButton1.Select();
+			formnou.ShowDialog();
 		}
 
 		public bool isdigit(char a)
 		{
 			try
 			{
-				int foo=int.Parse(a.ToString());
+				int.Parse(a.ToString());
 				return true;
 			}
 			catch
@@ -468,38 +467,38 @@ namespace listen
 				MessageBox.Show("Ati bifat mai mult de o masina pentru vizualizare servicii asociate!");
 				return;
 			}
-			servicii_masina foo=new servicii_masina(this);
+			servicii_masina formnou=new servicii_masina(this);
 
-			foo.Text=useri.CheckedItems[0].SubItems[0].Text;
+			formnou.Text=useri.CheckedItems[0].SubItems[0].Text;
 
 			if(useri.CheckedItems[0].SubItems[4].Text.Length>0)		// servicii cu telefoane atasate
 			{
-				foo.tels.SuspendLayout();
+				formnou.tels.SuspendLayout();
 				int calc=0;
-				string[] bar=useri.CheckedItems[0].SubItems[4].Text.Trim(';').Split(';');
-				for(int i=0;i<bar.Length;i++)
+				string[] servicii=useri.CheckedItems[0].SubItems[4].Text.Trim(';').Split(';');
+				for(int i=0;i<servicii.Length;i++)
 				{
-					string[] bif=bar[i].Split('~');
-					if((bif.Length==8)&&(bif[1]=="IN"))
+					string[] detaliicomanda=servicii[i].Split('~');
+					if((detaliicomanda.Length==8)&&(detaliicomanda[1]=="IN"))
 					{
-						foo.servicii_tel[calc]=new serviciu(foo);
-						foo.servicii_tel[calc].Location=new System.Drawing.Point(0,calc*23+1);
-						foo.servicii_tel[calc].Name="ser_"+(i+1).ToString();
-						foo.servicii_tel[calc].Size=new System.Drawing.Size(346, 22);
+						formnou.servicii_tel[calc]=new serviciu(formnou);
+						formnou.servicii_tel[calc].Location=new System.Drawing.Point(0,calc*23+1);
+						formnou.servicii_tel[calc].Name="ser_"+(i+1).ToString();
+						formnou.servicii_tel[calc].Size=new System.Drawing.Size(346, 22);
 
-						foo.servicii_tel[calc].denumire.Text=bif[3];
-						foo.servicii_tel[calc].telefon.Text=(bif[5].ToLower()=="client"?bif[0]:"GSM");
-						foo.servicii_tel[calc].detalii.Text=bar[i];
+						formnou.servicii_tel[calc].denumire.Text=detaliicomanda[3];
+						formnou.servicii_tel[calc].telefon.Text=(detaliicomanda[5].ToLower()=="client"?detaliicomanda[0]:"GSM");
+						formnou.servicii_tel[calc].detalii.Text=servicii[i];
 
-						foo.tels.Controls.Add(foo.servicii_tel[calc]);
+						formnou.tels.Controls.Add(formnou.servicii_tel[calc]);
 						
 						calc++;
 					}
 				}
-				foo.tels.ResumeLayout();
+				formnou.tels.ResumeLayout();
 			}
 
-			foo.ShowDialog();
+			formnou.ShowDialog();
 		}
 
 		private void xpButton3_Click(object sender, System.EventArgs e)
