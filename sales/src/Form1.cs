@@ -1,11 +1,6 @@
 using System;
 using System.IO;
-using System.IO.Ports;
-using System.Collections.Generic;
-using System.Threading;
 using System.Net;
-using System.Net.Sockets;
-using System.Net.WebSockets;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -31,7 +26,7 @@ public class Form1 : System.Windows.Forms.Form
 	private System.Windows.Forms.ColumnHeader columnHeader1;
 	private System.Windows.Forms.ColumnHeader columnHeader2;
 	private Joaqs.UI.XpButton xpButton2;
-	internal string[] ggdd = null;
+	internal string[] grupuri = null;
 	internal string servere = "";
 	private Joaqs.UI.XpButton xpButton3;
 	private System.Windows.Forms.ColumnHeader columnHeader3;
@@ -852,7 +847,7 @@ public class Form1 : System.Windows.Forms.Form
 									strgroups += (strgroups.Length > 0 ? "\t" : "") + grp[0] +";" + grp[2];
 								}
 							}
-							ggdd = strgroups.Split('\t');
+							grupuri = strgroups.Split('\t');
 							grup12.Items.Add("Toate");
 							grup12.Text = "Toate";
 
@@ -942,9 +937,9 @@ public class Form1 : System.Windows.Forms.Form
 
 									for (int jj= 0; jj < IdGrString.Length; jj++)
 									{
-										for (int ll= 0; ll < ggdd.Length; ll++)
+										for (int ll= 0; ll < grupuri.Length; ll++)
 										{
-											if(IdGrString[jj] == ggdd[ll].Split(';')[0])
+											if(IdGrString[jj] == grupuri[ll].Split(';')[0])
 													
 												Id_gg+= (Id_gg.Replace(";" + grup12.Items[ll].ToString() + ";","").Length == Id_gg.Length ? grup12.Items[ll].ToString() + ";" : "");
 										}
@@ -1043,7 +1038,7 @@ public class Form1 : System.Windows.Forms.Form
 			
 					for (int ii= 0; ii < grupuri_subgrupuri.Items.Count; ii++)
 					{
-						if(grupuri_subgrupuri.Items[ii].SubItems[0].Text == ggdd[grup12.SelectedIndex].Split(';')[0])
+						if(grupuri_subgrupuri.Items[ii].SubItems[0].Text == grupuri[grup12.SelectedIndex].Split(';')[0])
 						{
 							for (int jj= 0; jj < lst_subgrupuri.Items.Count; jj++)
 							{
@@ -1090,7 +1085,7 @@ public class Form1 : System.Windows.Forms.Form
 			
 						for (int ii= 0; ii < grupuri_subgrupuri.Items.Count; ii++)
 						{
-							if(grupuri_subgrupuri.Items[ii].SubItems[0].Text == ggdd[grup12.SelectedIndex].Split(';')[0])
+							if(grupuri_subgrupuri.Items[ii].SubItems[0].Text == grupuri[grup12.SelectedIndex].Split(';')[0])
 							{
 								for (int jj= 0; jj < subgrupuri_masini.Items.Count; jj++)
 								{
@@ -1119,7 +1114,7 @@ public class Form1 : System.Windows.Forms.Form
 			
 					for (int ii= 0; ii < grupuri_subgrupuri.Items.Count; ii++)
 					{
-						if(grupuri_subgrupuri.Items[ii].SubItems[0].Text == ggdd[grup12.SelectedIndex].Split(';')[0])
+						if(grupuri_subgrupuri.Items[ii].SubItems[0].Text == grupuri[grup12.SelectedIndex].Split(';')[0])
 						{
 							for (int jj= 0; jj < lst_subgrupuri.Items.Count; jj++)
 							{
@@ -1154,14 +1149,14 @@ public class Form1 : System.Windows.Forms.Form
 
 			if (grup12.Text != "Toate" )
 			{
-				Id_grup = ggdd[grup12.SelectedIndex].Split(';')[0];
+				Id_grup = grupuri[grup12.SelectedIndex].Split(';')[0];
 			}			
 			
 			if (subgrup12.Text != "Toate" )
 			{
 				for (int ii= 0; ii < grupuri_subgrupuri.Items.Count; ii++)
 				{
-					if(grupuri_subgrupuri.Items[ii].SubItems[0].Text == ggdd[grup12.SelectedIndex].Split(';')[0])
+					if(grupuri_subgrupuri.Items[ii].SubItems[0].Text == grupuri[grup12.SelectedIndex].Split(';')[0])
 					{
 						for (int jj= 0; jj < lst_subgrupuri.Items.Count; jj++)
 						{
