@@ -1347,12 +1347,12 @@ namespace rules
 				return;
 			}
             string[] mini = servere.Split('\t');
-            WebClient myReqFTP = new WebClient();
+            WebClient client = new WebClient();
 
             //  1.  Downodam masinile userului logat a caror status le va fi modificat
             try
             {
-                myReqFTP.DownloadFile("http://" + mini[server.SelectedIndex] + "/gps/cars_rules.php?user=" + Uri.EscapeDataString(user.Text) + "&pass=" + Uri.EscapeDataString(pass.Text) + "&ran_dom=" + DateTime.Now.Millisecond.ToString(), System.IO.Directory.GetCurrentDirectory() + System.IO.Path.DirectorySeparatorChar + "temp" + System.IO.Path.DirectorySeparatorChar + "cars.txt");
+                client.DownloadFile("http://" + mini[server.SelectedIndex] + "/gps/cars_rules.php?user=" + Uri.EscapeDataString(user.Text) + "&pass=" + Uri.EscapeDataString(pass.Text) + "&ran_dom=" + DateTime.Now.Millisecond.ToString(), System.IO.Directory.GetCurrentDirectory() + System.IO.Path.DirectorySeparatorChar + "temp" + System.IO.Path.DirectorySeparatorChar + "cars.txt");
             }
             catch (Exception ex)
             {
@@ -1390,7 +1390,7 @@ namespace rules
                 //  3.   Downodam lista masinilor ce sunt online
                 try
                 {
-                    myReqFTP.DownloadFile("http://" + mini[server.SelectedIndex] + "/gps/online.php?cars=" + masinile + "&ran_dom=" + DateTime.Now.Millisecond.ToString(), System.IO.Directory.GetCurrentDirectory() + System.IO.Path.DirectorySeparatorChar + "temp" + System.IO.Path.DirectorySeparatorChar + "online.txt");
+                    client.DownloadFile("http://" + mini[server.SelectedIndex] + "/gps/online.php?cars=" + masinile + "&ran_dom=" + DateTime.Now.Millisecond.ToString(), System.IO.Directory.GetCurrentDirectory() + System.IO.Path.DirectorySeparatorChar + "temp" + System.IO.Path.DirectorySeparatorChar + "online.txt");
                 }
                 catch (Exception ex)
                 {
@@ -1538,7 +1538,7 @@ namespace rules
 		{
 			try
 			{
-				int i= int.Parse(a.ToString());
+				int.Parse(a.ToString());
 				return true;
 			}
 			catch
@@ -1677,10 +1677,10 @@ namespace rules
 			}
 			string[] mini = servere.Split('\t');
 			// Start the request and get the response
-			WebClient myReqFTP = new WebClient();			
+			WebClient client = new WebClient();			
 			try
 			{
-				myReqFTP.DownloadFile("http://"+mini[server.SelectedIndex]+"/gps/rules.php?cars="+cars+"&pars="+pars+"&ran_dom="+DateTime.Now.Millisecond.ToString(),System.IO.Directory.GetCurrentDirectory()+System.IO.Path.DirectorySeparatorChar+"temp"+System.IO.Path.DirectorySeparatorChar+"rules.txt");
+				client.DownloadFile("http://"+mini[server.SelectedIndex]+"/gps/rules.php?cars="+cars+"&pars="+pars+"&ran_dom="+DateTime.Now.Millisecond.ToString(),System.IO.Directory.GetCurrentDirectory()+System.IO.Path.DirectorySeparatorChar+"temp"+System.IO.Path.DirectorySeparatorChar+"rules.txt");
 			}
 			catch (Exception ex)
 			{
@@ -1713,10 +1713,10 @@ namespace rules
 			
 			string[] mini = servere.Split('\t');
 			// Start the request and get the response
-			WebClient myReqFTP = new WebClient();				
+			WebClient client = new WebClient();				
 			try
 			{
-				myReqFTP.DownloadFile("http://"+mini[server.SelectedIndex]+"/gps/restart.php?cars="+cars+"&user="+Uri.EscapeDataString(user.Text)+"&pass="+Uri.EscapeDataString(pass.Text)+"&ran_dom="+DateTime.Now.Millisecond.ToString(),System.IO.Directory.GetCurrentDirectory()+System.IO.Path.DirectorySeparatorChar+"temp"+System.IO.Path.DirectorySeparatorChar+"restart.txt");
+				client.DownloadFile("http://"+mini[server.SelectedIndex]+"/gps/restart.php?cars="+cars+"&user="+Uri.EscapeDataString(user.Text)+"&pass="+Uri.EscapeDataString(pass.Text)+"&ran_dom="+DateTime.Now.Millisecond.ToString(),System.IO.Directory.GetCurrentDirectory()+System.IO.Path.DirectorySeparatorChar+"temp"+System.IO.Path.DirectorySeparatorChar+"restart.txt");
 			}
 			catch (Exception ex)
 			{
@@ -1739,12 +1739,12 @@ namespace rules
 		private void xpButton3_Click(object sender, System.EventArgs e)
 		{
             string[] mini = servere.Split('\t');
-            WebClient myReqFTP = new WebClient();
+            WebClient client = new WebClient();
 
             //  1.  Downodam masinile userului logat a caror status le va fi modificat
             try
             {
-                myReqFTP.DownloadFile("http://" + mini[server.SelectedIndex] + "/gps/cars_rules.php?user=" + Uri.EscapeDataString(user.Text) + "&pass=" + Uri.EscapeDataString(pass.Text) + "&ran_dom=" + DateTime.Now.Millisecond.ToString(), System.IO.Directory.GetCurrentDirectory() + System.IO.Path.DirectorySeparatorChar + "temp" + System.IO.Path.DirectorySeparatorChar + "cars.txt");
+                client.DownloadFile("http://" + mini[server.SelectedIndex] + "/gps/cars_rules.php?user=" + Uri.EscapeDataString(user.Text) + "&pass=" + Uri.EscapeDataString(pass.Text) + "&ran_dom=" + DateTime.Now.Millisecond.ToString(), System.IO.Directory.GetCurrentDirectory() + System.IO.Path.DirectorySeparatorChar + "temp" + System.IO.Path.DirectorySeparatorChar + "cars.txt");
             }
             catch (Exception ex)
             {
@@ -1781,7 +1781,7 @@ namespace rules
                 //  3.   Downodam lista masinilor ce sunt online
                 try
                 {
-                    myReqFTP.DownloadFile("http://" + mini[server.SelectedIndex] + "/gps/online.php?cars=" + masinile + "&ran_dom=" + DateTime.Now.Millisecond.ToString(), System.IO.Directory.GetCurrentDirectory() + System.IO.Path.DirectorySeparatorChar + "temp" + System.IO.Path.DirectorySeparatorChar + "online.txt");
+                    client.DownloadFile("http://" + mini[server.SelectedIndex] + "/gps/online.php?cars=" + masinile + "&ran_dom=" + DateTime.Now.Millisecond.ToString(), System.IO.Directory.GetCurrentDirectory() + System.IO.Path.DirectorySeparatorChar + "temp" + System.IO.Path.DirectorySeparatorChar + "online.txt");
                 }
                 catch (Exception ex)
                 {
@@ -1881,16 +1881,16 @@ namespace rules
 			}
 			httpdate=httpdate.Replace("<br>","\n").Replace("<>","\t");
 			string[] theStrings=httpdate.Split('\n');
-			string chestie="";
+			string comenzi="";
 			for (int i=0; i<theStrings.Length;i++)
 			{
 				string[] iStrings=theStrings[i].Split('\t');
 				if(iStrings.Length==2 && iStrings[0].Length>5 && iStrings[0].IndexOf(")")> iStrings[0].IndexOf("(") && iStrings[0].Substring(0,4)=="cmo(")
 				{
-					chestie=chestie+(chestie.Length>0?";":"")+iStrings[0].Substring(iStrings[0].IndexOf("(")+1,iStrings[0].IndexOf(")")-iStrings[0].IndexOf("(")-1)+":"+iStrings[1];
+					comenzi=comenzi+(comenzi.Length>0?";":"")+iStrings[0].Substring(iStrings[0].IndexOf("(")+1,iStrings[0].IndexOf(")")-iStrings[0].IndexOf("(")-1)+":"+iStrings[1];
 				}
 			}
-			this.cmd_o.Text=chestie.Length>0?chestie:"FREE";
+			this.cmd_o.Text=comenzi.Length>0?comenzi:"FREE";
 		}
 
 		private void io_get_Click(object sender, System.EventArgs e)
@@ -2065,19 +2065,19 @@ namespace rules
 				}
 			}
 
-			string hmm="";
+			string modificari="";
 			if(i_rules!=current_i_rules)
-				hmm=hmm+"&i_rules="+i_rules;
+				modificari=modificari+"&i_rules="+i_rules;
 			if(o_rules!=current_o_rules)
-				hmm=hmm+"&o_rules="+o_rules;
-			if(hmm.Length>0)
+				modificari=modificari+"&o_rules="+o_rules;
+			if(modificari.Length>0)
 			{
 				string[] mini = servere.Split('\t');
-				string postdata="car="+io_car.Text+hmm+"&ran_dom="+DateTime.Now.Millisecond.ToString();
-				string hmm2=getPage("http://"+mini[server.SelectedIndex]+"/gps/setio.php",postdata);
-				hmm2=hmm2.Substring(hmm2.IndexOf("<body>")+6);
-				hmm2=hmm2.Substring(0,hmm2.IndexOf("</body>")).Replace("<br>","\r\n");
-				System.Windows.Forms.MessageBox.Show(hmm2);
+				string postdata="car="+io_car.Text+modificari+"&ran_dom="+DateTime.Now.Millisecond.ToString();
+				string httpdate=getPage("http://"+mini[server.SelectedIndex]+"/gps/setio.php",postdata);
+				httpdate=httpdate.Substring(httpdate.IndexOf("<body>")+6);
+				httpdate=httpdate.Substring(0,httpdate.IndexOf("</body>")).Replace("<br>","\r\n");
+				System.Windows.Forms.MessageBox.Show(httpdate);
 			}
 			else 
 				System.Windows.Forms.MessageBox.Show("Regulile au fost setate");
@@ -2141,16 +2141,16 @@ namespace rules
 			}
 			httpdate=httpdate.Replace("<br>","\n").Replace("<>","\t");
 			string[] theStrings=httpdate.Split('\n');
-			string chestie="";
+			string comenzi="";
 			for (int i=0; i<theStrings.Length;i++)
 			{
 				string[] iStrings=theStrings[i].Split('\t');
 				if(iStrings.Length==2 && iStrings[0].Length>5 && iStrings[0].IndexOf(")")> iStrings[0].IndexOf("(") && iStrings[0].Substring(0,4)=="cmo(")
 				{
-					chestie=chestie+(chestie.Length>0?";":"")+iStrings[0].Substring(iStrings[0].IndexOf("(")+1,iStrings[0].IndexOf(")")-iStrings[0].IndexOf("(")-1)+":"+iStrings[1];
+					comenzi=comenzi+(comenzi.Length>0?";":"")+iStrings[0].Substring(iStrings[0].IndexOf("(")+1,iStrings[0].IndexOf(")")-iStrings[0].IndexOf("(")-1)+":"+iStrings[1];
 				}
 			}
-			this.cmd_o.Text=chestie.Length>0?chestie:"FREE";
+			this.cmd_o.Text=comenzi.Length>0?comenzi:"FREE";
 		}
 
 		private void xpButton6_Click(object sender, System.EventArgs e)
