@@ -323,9 +323,7 @@ namespace load
                   string c = null;
 		              while( ( c = stream_reader.ReadLine() ) != null )
 		              {
-			              string sir = c; 
-        						char[] delimit = {'\t'};
-        						string []grup = sir.Split(delimit);
+		                string[] grup = c.Split('\t');
                   if( grup[2] == "Indisponibil" )
                   {
 				  							MySQLCommand comanda = new MySQLCommand(
