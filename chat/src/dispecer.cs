@@ -423,29 +423,29 @@ namespace chat
 		}
 		private void refre(int type)
 		{
-			string maxx = "";
-			string xstr = discutie.Text;
+			string ultimus = "";
+			string des = discutie.Text;
 			// Walk back from the end of the chat to the newest line not starting with "[Eu" and
 			// take its timestamp, so the server is asked only for messages newer than that. Own
 			// lines are dropped one by one; the loop ends once 19 or fewer characters remain.
-			while(xstr.Length>19 && maxx.Length<10)
+			while(des.Length>19 && ultimus.Length<10)
 			{
-				string cm=xstr.Substring(xstr.LastIndexOf("["),xstr.LastIndexOf("]")-xstr.LastIndexOf("["));
-				if (cm.Substring(1,2)=="Eu")
-					if (xstr.LastIndexOf("[")>0)
-						xstr = xstr.Substring(0,xstr.LastIndexOf("[")-1);
+				string data=des.Substring(des.LastIndexOf("["),des.LastIndexOf("]")-des.LastIndexOf("["));
+				if (data.Substring(1,2)=="Eu")
+					if (des.LastIndexOf("[")>0)
+						des = des.Substring(0,des.LastIndexOf("[")-1);
 					else
-						xstr="";
+						des="";
 				else
 				{
 					// The last 19 characters inside the brackets are the timestamp in the form
 					// YYYY-MM-DD hh:mm:ss.
-					maxx = cm.Substring(cm.Length-19); // data
+					ultimus = data.Substring(data.Length-19);
 					break;
 				}
 			}
 			// With no received line found, the ora parameter is left out.
-			string ret=parinte.getPage("http://"+server+"/gps/"+"readdisp.php","idd="+this.iddisp+(maxx.Length>0?"&ora="+maxx:""));
+			string ret=parinte.getPage("http://"+server+"/gps/"+"readdisp.php","idd="+this.iddisp+(ultimus.Length>0?"&ora="+ultimus:""));
 			ret = ret.Substring(ret.IndexOf("<body>")+6);
 			// Type 1 comes from the Refresh button and reports errors or an empty result; type 0
 			// comes from the timer and stays silent.
